@@ -1,0 +1,7 @@
+namespace EvviRio.Models.Mod
+{
+    public class Paln : EvviRio.Models.Paln
+    {
+
+    }
+}

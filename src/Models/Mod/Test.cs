@@ -1,0 +1,6 @@
+namespace EvviRio.Models.Mod
+{
+    public class Test : EvviRio.Models.Test
+    {
+    }
+}

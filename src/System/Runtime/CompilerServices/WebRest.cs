@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>
+    /// Declaring this attribute lets the compiler emit extension methods such as those in
+    /// WeryfikacjaExt when the referenced framework does not supply it.
+    /// </summary>
+    internal class ExtensionAttribute : System.Attribute
+    {
+    }
+}
+
+namespace EvviRio
+{
+    class RetTime
+    {
+        /// <summary>
+        /// Field order and 16-bit width must match the native SYSTEMTIME, since the struct is
+        /// passed by reference to coredll.
+        /// </summary>
+        [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+        private struct SYSTEMTIME
+        {
+            public ushort wYear;
+            public ushort wMonth;
+            public ushort wDayOfWeek;
+            public ushort wDay;
+            public ushort wHour;
+            public ushort wMinute;
+            public ushort wSecond;
+            public ushort wMilliseconds;
+        }
+        [System.Runtime.InteropServices.DllImport("coredll.dll")]
+        private extern static UInt32 SetSystemTime(ref SYSTEMTIME lpSystemTime);
+
+
+         [System.Runtime.InteropServices.DllImport("coredll.dll")]
+        private extern static void SetLocalTime(ref SYSTEMTIME lpSystemTime);
+
+
+        [System.Runtime.InteropServices.DllImport("coredll.dll")]
+        private extern static void GetLocalTime(ref SYSTEMTIME lpSystemTime);
+        
+
+        public string GetDT()
+        {
+            SYSTEMTIME _lp;
+            _lp = new SYSTEMTIME();
+            GetLocalTime(ref _lp);
+            // Fields are not zero-padded, so hour 9 and minute 7 print as 9:7.
+            return string.Format("{0}-{1}-{2} {3}:{4}:{5}",_lp.wYear,_lp.wMonth,_lp.wDay,_lp.wHour,_lp.wMinute,_lp.wSecond);
+        }
+
+        /// <summary>
+        /// The fixed value is written only when reading DateTime.Now throws; otherwise the clock is
+        /// left untouched.
+        /// </summary>
+        internal static void SetMockDate()
+        {
+          
+            try
+            {
+                var x = System.DateTime.Now;
+            }
+            catch (Exception)
+            {
+                SYSTEMTIME _lp;
+                _lp = new SYSTEMTIME();
+                _lp.wDay = 31;
+                _lp.wDayOfWeek =3;
+                _lp.wHour = 10;
+                _lp.wMilliseconds = 10;
+                _lp.wMinute=10;
+                _lp.wMonth =01;
+                _lp.wSecond =10;
+                _lp.wYear = 2018;
+                SetLocalTime(ref _lp);
+            }
+
+        }
+
+        /// <summary>
+        /// Dta must be assigned first, since its default is DateTime.MaxValue. Any failure is
+        /// swallowed, and the confirmation appears only when _s is true.
+        /// </summary>
+        public void SetDT(bool _s)
+        {
+
+            try
+            {
+
+
+                DateTime _x = Dta;
+
+                SYSTEMTIME _lp;
+                _lp = new SYSTEMTIME();
+                _lp.wDay = (ushort)_x.Day;
+                // DayOfWeek numbers Sunday as 0, the same as SYSTEMTIME.
+                _lp.wDayOfWeek = (ushort)_x.DayOfWeek;
+                _lp.wHour = (ushort)_x.Hour;
+                _lp.wMilliseconds = (ushort)_x.Millisecond;
+                _lp.wMinute = (ushort)_x.Minute;
+                _lp.wMonth = (ushort)_x.Month;
+                _lp.wSecond = (ushort)_x.Second;
+                _lp.wYear = (ushort)_x.Year;
+
+                SetLocalTime(ref _lp);
+
+
+                // Cached culture and time zone data is dropped so later reads see the new clock.
+                System.Globalization.CultureInfo.CurrentCulture.ClearCachedData();
+
+                if ( _s)
+                    MessageBox.Show(string.Format("Ustawiono datę i czas {0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), "Info");
+            }
+            catch { }
+        }
+        public bool isError = false;
+        public DateTime Dta = DateTime.MaxValue;
+       
+    }
+
+    public class ScanBuff
+    {
+
+        /// <summary>
+        /// Keys arriving within 0.5 s of the previous one are appended by enum name, so Keys.D1
+        /// adds "D1". After a longer gap the buffer is cleared, and the key that arrived is not
+        /// kept.
+        /// </summary>
+        internal void SetVal(Keys txt)
+        {
+            
+                if ((DateTime.Now - Time).TotalSeconds < 0.5)
+                {
+                    Time = DateTime.Now;
+                    Tekst += txt.ToString();
+                }
+                else
+                {
+                    Time = DateTime.Now;
+                    Tekst = string.Empty;
+
+                }
+
+        }
+
+        public DateTime Time = DateTime.Now;
+        public string Tekst = string.Empty;
+    }
+}
+
+namespace EvviRio
+{
+    public class ColorColumn
+    {
+        public string Name { get; set; }
+        public System.Drawing.Color DefaultColor { get; set; }
+        public List<ValueColorColumn> Value { get; set; }
+    }
+    public class ValueColorColumn
+    {
+        public string Value { get; set; }
+        public System.Drawing.Color Color { get; set; }
+    }
+
+}
