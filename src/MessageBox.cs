@@ -144,7 +144,12 @@ namespace EvviRio
             this.Close();
         }
 
-       
+
+        static internal DialogResult Show(string message, string header, MessageBoxButtons messageBoxButtons, MessageBoxIcon messageBoxIcon)
+        {
+            return Show(message, header, messageBoxButtons, messageBoxIcon, MessageBoxDefaultButton.Button1);
+        }
+
         /// <summary>
         /// Shows OK with a warning icon; the result is discarded.
         /// </summary>

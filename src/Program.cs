@@ -4,7 +4,6 @@ using EvviRio.AppCode.UIFactory;
 using EvviRio.AppCode.Common;
 using EvviRio.AppCode.Controls;
 using EvviRio.AppCode.Proc;
-using Microsoft.WindowsCE.Forms;
 
 namespace EvviRio
 {

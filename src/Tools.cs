@@ -9,7 +9,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
-using MacroTerminal.Code;
 using EvviRio.Forms;
 using System.Diagnostics;
 using System.Net;
@@ -380,7 +379,7 @@ namespace EvviRio
 
         private static string getCurrentDirectory()
         {
-            return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\" + @"cfg" + @"\";
+            return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + @"\" + @"cfg" + @"\";
         }
 
         internal static void KeyboardEnable(bool on)

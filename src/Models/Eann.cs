@@ -1,7 +1,7 @@
 using EvviRio.AppCode.Common;
 using EvviRio.AppCode.Proc;
 using EvviRio.AppCode.TransportLayer;
-using EvviRio.AppCode.TransportLayer.DTO;
+using EvviRio.AppCode;
 using EvviRio.Forms;
 using Newtonsoft.Json;
 using System.Collections.Generic;

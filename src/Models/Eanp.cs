@@ -165,7 +165,7 @@ namespace EvviRio.Models
       Ret ret = new Ret();
       // With displayAsk false the delete call always runs. If it is skipped, the new Ret is
       // returned without TYP.
-      if ((displayAsk && Dialogs.Ask("Czy usunąć pozycję dokumentu?", "Uwaga") == DialogResult.None) || !displayAsk)
+      if ((displayAsk && Dialogs.Ask("Czy usunąć pozycję dokumentu?", "Uwaga") == Dialogs.DialogResult.Yes) || !displayAsk)
       {
         WebRest webRest = new WebRest();
         Rq rqEanq = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.CudEanp(this, TypCUD.Kasowanie)));

@@ -1,6 +1,5 @@
 using EvviRio.AppCode;
 using EvviRio.AppCode.Common;
-using EvviRio.AppCode.LocalService;
 using EvviRio.AppCode.Proc;
 using EvviRio.AppCode.TransportLayer;
 using EvviRio.Models;

@@ -141,7 +141,7 @@ namespace EvviRio.AppCode.Common
         internal string GetPthAppl()
         {
             // The settings files live in the directory of the executing assembly.
-            string pthAppl = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string pthAppl = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             return string.Format("{0}", pthAppl);
         }
 
@@ -190,12 +190,13 @@ namespace EvviRio.AppCode.Common
             dev.BaseUrl = dev.BaseUrl.Trim();
             dev.HttpPass = Tools.Decrypt(dev.HttpPass);
 
-            // Only address, password, login and ServiceType are copied into this object. DeviceId
-            // stays as read from the hardware.
+            // Address, password, login, ServiceType and HideCompetedLines are copied into this
+            // object. DeviceId stays as read from the hardware.
             this.BaseUrl = dev.BaseUrl.Trim();
             this.HttpPass = dev.HttpPass;
             this.HttpUser = dev.HttpUser;
             this.ServiceType = dev.ServiceType;
+            this.HideCompetedLines = dev.HideCompetedLines;
 
             // Major and minor, two digits each: version 3.5 shows as "03.05".
             this.DispVersion = string.Format("{0}.{1}", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Major.ToString("00"), System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString("00"));

@@ -608,7 +608,7 @@ namespace EvviRio.AppCode.Common
 
                 dok.SetMat(editData.Material);
                 dok.SetPal(editData, NaglowekDokumentu.paletowe);
-                dok.SetLok(editData.Lokalizacja);
+                dok.SetLokz(editData.Lokalizacja);
                 dok.TW = editData.Tw_biez;
                 dok.TYMCZAS = editData.Material == null ? string.Empty : editData.Material.KODK;
                 dok.SCEAN = editData.KodK == null ? string.Empty : editData.KodK.EAN;
@@ -648,7 +648,7 @@ namespace EvviRio.AppCode.Common
             eanp.CZY_D = "T";
             eanp.SetMat(editData.Material);
             eanp.SetPal(editData, NaglowekDokumentu.paletowe);
-            eanp.SetLok(editData.Lokalizacja);
+            eanp.SetLokz(editData.Lokalizacja);
             eanp.NRC = this.NaglowekDokumentu.NRC;
             eanp.TW = editData.Tw_biez;
             eanp.TYMCZAS = editData.Material == null ? string.Empty : editData.Material.KODK;

@@ -9,7 +9,7 @@ namespace EvviRio.AppCode.Common
         /// <summary>
         /// Any code not listed below, including null, maps to SpisLokalizacji, the same as "L".
         /// </summary>
-        public static TypDokumentu StrToTypDokumentu(string o)
+        public static TypDokumentu StrToTypDokumentu(this string o)
         {
             TypDokumentu t = TypDokumentu.SpisLokalizacji;
             switch (o)

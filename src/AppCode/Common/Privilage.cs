@@ -17,7 +17,7 @@ namespace EvviRio.AppCode.Common
         /// Matches KOD against the enum name. On duplicates the first wins; with no match the
         /// default is returned.
         /// </summary>
-        public static string GetValue(this List<Privilage> l, EvviRio.PrivilageType par_name, string defaultValue)
+        public static string GetValue(this List<Privilage> l, PrivilageType par_name, string defaultValue)
         {
             string r = defaultValue;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Proc = EvviRio.AppCode.Proc;
 using System.Linq;
 using EvviRio.AppCode;
 using EvviRio.AppCode.TransportLayer;
@@ -113,9 +114,9 @@ namespace EvviRio.AppCode.Common
             this.ObslugaGS1 = pars.GetValueBool("600912", false);
             this.PodpowiadanieLokalizacjiDlaWydanPaletowych = pars.GetValueBool("600913", false);
             this.ObslugaDrugiejJednostki = pars.GetValueBool("600914", false);
-            // Only the exact text "Merit" selects MERIT; a missing code or any other text gives
-            // XPERTIS.
-            this.SystemERP = pars.GetValueStr("ERP", "Xpertis") == "Merit" ? ERP.MERIT : ERP.XPERTIS;
+            // Only the exact text "Merit" selects Merit; a missing code or any other text gives
+            // Xpertis.
+            this.SystemERP = pars.GetValueStr("ERP", "Xpertis") == "Merit" ? ERP.Merit : ERP.Xpertis;
 
         }
         /// <summary>
@@ -213,19 +214,6 @@ namespace EvviRio.AppCode.Common
         }
 
     }
-
-    public enum ERP
-    {
-        MERIT,
-        XPERTIS
-    }
-
-    public enum TrybPodpowiadaniaLokalizacji
-    {
-        NiePodpowiadaj,
-        PodpowiadajWramachOperacji,
-        PodpowiadajZawszeIwszędzie
-    }
 }
 
 namespace Magazyn.AppCode
@@ -299,6 +287,6 @@ namespace Magazyn.AppCode
     {
         public int LengthOfAi { get; set; }
         public int LengthOfData { get; set; }
-        public Magazyn.AppCode.WinMobScanner.GS1Scanner.DataType DataType { get; set; }   
+        public Magazyn.AppCode.GS1Scanner.DataType DataType { get; set; }   
     }
 }

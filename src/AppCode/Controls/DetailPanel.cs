@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.Linq;
 using System.Reflection;
-using EvviRio.AppCode.Database;
 
 namespace EvviRio.AppCode.Controls
 {

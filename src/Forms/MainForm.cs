@@ -1,0 +1,145 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using EvviRio.AppCode.Common;
+using EvviRio.AppCode.Controls;
+using EvviRio.AppCode.UIFactory;
+using EvviRio.Properties;
+
+namespace EvviRio
+{
+    /// <summary>
+    /// The start window: reads the settings, shows the login, then the menu of the logged-in
+    /// user. Closing it ends the program (Program.Main).
+    /// </summary>
+    public class MainForm : MyForm
+    {
+        /// <summary>
+        /// The terminal's settings and the session of the logged-in user.
+        /// </summary>
+        public static Cfg myConfig = new Cfg();
+
+        private Label label1;
+        private Label label2;
+        private ImageButtonText bWyloguj;
+        private ImageButtonText autoCls;
+        private System.ComponentModel.IContainer components = null;
+
+        public MainForm()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            myConfig.MyDevice.SetFileCfg();
+            myConfig.MyDevice.Read();
+            Zaloguj();
+        }
+
+        /// <summary>
+        /// Shows the login; a cancelled login closes the program.
+        /// </summary>
+        private void Zaloguj()
+        {
+            using (LoginForm f = new LoginForm(true))
+            {
+                if (f.ShowDialog() != DialogResult.OK)
+                {
+                    Close();
+                    return;
+                }
+            }
+
+            MeritDeviceConfig terminal = myConfig.MySession.MyMeritDeviceConfig;
+            new FullScreenEngine().SetFullScreen(terminal.PelnyEkran);
+            label1.Text = string.Format("Użytkownik: {0}", myConfig.MySession.MyUser.KOD);
+            label2.Text = string.Format("Terminal: {0} {1}", terminal.NR, terminal.OPIS);
+            autoCls.Visible = true;
+            if (!terminal.WyswietlaniePrzyciskuZamknij)
+                Tools.disableClose(this);
+        }
+
+        private void bWyloguj_Click(object sender, EventArgs e)
+        {
+            Logger.Log(TypLog.LogOut, "Wylogowano");
+            Zaloguj();
+        }
+
+        private void autoCls_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.label1 = new Label();
+            this.label2 = new Label();
+            this.bWyloguj = new ImageButtonText();
+            this.autoCls = new ImageButtonText();
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            this.label1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.label1.Font = new Font("Tahoma", 10F, FontStyle.Bold);
+            this.label1.Location = new Point(3, 3);
+            this.label1.Name = "label1";
+            this.label1.Size = new Size(632, 22);
+            // 
+            // label2
+            // 
+            this.label2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.label2.ForeColor = Color.Gray;
+            this.label2.Location = new Point(3, 25);
+            this.label2.Name = "label2";
+            this.label2.Size = new Size(632, 20);
+            // 
+            // bWyloguj
+            // 
+            this.bWyloguj.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.bWyloguj.BackColor = Color.FromArgb(255, MacroColors.CANCEL.ToColor());
+            this.bWyloguj.Image = Resources.sign_out;
+            this.bWyloguj.Location = new Point(3, 399);
+            this.bWyloguj.Name = "bWyloguj";
+            this.bWyloguj.Size = new Size(150, 53);
+            this.bWyloguj.Text = "Wyloguj";
+            this.bWyloguj.Click += new EventHandler(this.bWyloguj_Click);
+            // 
+            // autoCls
+            // 
+            this.autoCls.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            this.autoCls.BackColor = Color.FromArgb(255, MacroColors.CANCEL.ToColor());
+            this.autoCls.Image = Resources.mpower_off;
+            this.autoCls.Location = new Point(485, 399);
+            this.autoCls.Name = "autoCls";
+            this.autoCls.Size = new Size(150, 53);
+            this.autoCls.Text = "Zamknij";
+            this.autoCls.Click += new EventHandler(this.autoCls_Click);
+            // 
+            // MainForm
+            // 
+            this.AutoScaleDimensions = new SizeF(96F, 96F);
+            this.AutoScaleMode = AutoScaleMode.Dpi;
+            this.BackColor = Color.White;
+            this.ClientSize = new Size(638, 455);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.bWyloguj);
+            this.Controls.Add(this.autoCls);
+            this.Name = "MainForm";
+            this.Text = "EvviRio";
+            this.ResumeLayout(false);
+        }
+    }
+}
