@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using EvviRio.AppCode.Common;
 using EvviRio.AppCode.Controls;
+using EvviRio.Forms;
 using EvviRio.Models;
 using EvviRio.Properties;
 
@@ -24,6 +25,7 @@ namespace EvviRio
         private TextBox textBox1;
         private ImageButtonText button1;
         private ImageButtonText button2;
+        private ImageButtonText button3;
         private System.ComponentModel.IContainer components = null;
 
         public LoginForm(bool pobierzUzytkownikow)
@@ -97,6 +99,18 @@ namespace EvviRio
             Close();
         }
 
+        /// <summary>
+        /// The settings, before anyone is logged in; saved settings reload the users at once.
+        /// </summary>
+        private void button3_Click(object sender, EventArgs e)
+        {
+            using (UstawieniaForm f = new UstawieniaForm())
+            {
+                if (f.ShowDialog() == DialogResult.OK)
+                    WczytajUzytkownikow();
+            }
+        }
+
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
@@ -121,6 +135,7 @@ namespace EvviRio
             this.textBox1 = new TextBox();
             this.button1 = new ImageButtonText();
             this.button2 = new ImageButtonText();
+            this.button3 = new ImageButtonText();
             this.label5 = new Label();
             this.label6 = new Label();
             this.SuspendLayout();
@@ -195,6 +210,18 @@ namespace EvviRio
             this.button2.Text = "Zamknij";
             this.button2.Click += new EventHandler(this.button2_Click);
             // 
+            // button3
+            // 
+            this.button3.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.button3.BackColor = Color.FromArgb(255, MacroColors.CANCEL.ToColor());
+            this.button3.Image = Resources.cogs;
+            this.button3.Location = new Point(163, 370);
+            this.button3.Name = "button3";
+            this.button3.Size = new Size(150, 53);
+            this.button3.TabIndex = 3;
+            this.button3.Text = "Ustawienia";
+            this.button3.Click += new EventHandler(this.button3_Click);
+            // 
             // label5
             // 
             this.label5.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
@@ -226,6 +253,7 @@ namespace EvviRio
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.button1);
             this.Controls.Add(this.button2);
+            this.Controls.Add(this.button3);
             this.Controls.Add(this.label5);
             this.Controls.Add(this.label6);
             this.Name = "LoginForm";

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using EvviRio.AppCode.Common;
 using EvviRio.AppCode.Controls;
 using EvviRio.AppCode.UIFactory;
+using EvviRio.Forms;
 using EvviRio.Properties;
 
 namespace EvviRio
@@ -22,6 +23,7 @@ namespace EvviRio
         private Label label1;
         private Label label2;
         private ImageButtonText bWyloguj;
+        private ImageButtonText bUstawienia;
         private ImageButtonText autoCls;
         private System.ComponentModel.IContainer components = null;
 
@@ -56,6 +58,7 @@ namespace EvviRio
             new FullScreenEngine().SetFullScreen(terminal.PelnyEkran);
             label1.Text = string.Format("Użytkownik: {0}", myConfig.MySession.MyUser.KOD);
             label2.Text = string.Format("Terminal: {0} {1}", terminal.NR, terminal.OPIS);
+            bUstawienia.Visible = myConfig.MySession.MyUser.MyPrivilage.IsAdmin();
             autoCls.Visible = true;
             if (!terminal.WyswietlaniePrzyciskuZamknij)
                 Tools.disableClose(this);
@@ -65,6 +68,14 @@ namespace EvviRio
         {
             Logger.Log(TypLog.LogOut, "Wylogowano");
             Zaloguj();
+        }
+
+        private void bUstawienia_Click(object sender, EventArgs e)
+        {
+            using (UstawieniaForm f = new UstawieniaForm())
+            {
+                f.ShowDialog();
+            }
         }
 
         private void autoCls_Click(object sender, EventArgs e)
@@ -86,6 +97,7 @@ namespace EvviRio
             this.label1 = new Label();
             this.label2 = new Label();
             this.bWyloguj = new ImageButtonText();
+            this.bUstawienia = new ImageButtonText();
             this.autoCls = new ImageButtonText();
             this.SuspendLayout();
             // 
@@ -116,6 +128,17 @@ namespace EvviRio
             this.bWyloguj.Text = "Wyloguj";
             this.bWyloguj.Click += new EventHandler(this.bWyloguj_Click);
             // 
+            // bUstawienia
+            // 
+            this.bUstawienia.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.bUstawienia.BackColor = Color.FromArgb(255, MacroColors.CANCEL.ToColor());
+            this.bUstawienia.Image = Resources.cogs;
+            this.bUstawienia.Location = new Point(163, 399);
+            this.bUstawienia.Name = "bUstawienia";
+            this.bUstawienia.Size = new Size(150, 53);
+            this.bUstawienia.Text = "Ustawienia";
+            this.bUstawienia.Click += new EventHandler(this.bUstawienia_Click);
+            // 
             // autoCls
             // 
             this.autoCls.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
@@ -136,6 +159,7 @@ namespace EvviRio
             this.Controls.Add(this.label1);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.bWyloguj);
+            this.Controls.Add(this.bUstawienia);
             this.Controls.Add(this.autoCls);
             this.Name = "MainForm";
             this.Text = "EvviRio";

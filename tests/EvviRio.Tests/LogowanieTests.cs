@@ -16,7 +16,6 @@ namespace EvviRio.Tests
             using (var d = new Dialogi())
             using (var main = new MainForm())
             {
-                MainForm.myConfig.MyDevice.Save();
                 d.Inne = f =>
                 {
                     var combo = Erp.Pole<ComboBox>(f, "comboBox1");

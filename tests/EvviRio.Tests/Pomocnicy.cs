@@ -17,7 +17,7 @@ namespace EvviRio.Tests
 {
     /// <summary>
     /// The ERP stand-in (stubs/erp) on a free loopback port with a fresh database, this
-    /// terminal registered; the program's settings point at it.
+    /// terminal registered; the program's settings file points at it and is read as at start.
     /// </summary>
     public sealed class Erp : IDisposable
     {
@@ -37,6 +37,8 @@ namespace EvviRio.Tests
                 Path.Combine(KatalogRepo(), "stubs", "erp", "server.py"), port, baza, Uzytkownik, Haslo, terminal)) { UseShellExecute = false });
             for (int i = 0; i < 100 && !Slucha(port); i++) System.Threading.Thread.Sleep(100);
             Ustaw(MainForm.myConfig.MyDevice, Url, Haslo);
+            MainForm.myConfig.MyDevice.Save();
+            MainForm.myConfig.MyDevice.Read();
         }
 
         public static void Ustaw(AppCode.Common.Device d, string url, string haslo)
