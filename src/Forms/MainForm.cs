@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using EvviRio.AppCode.Common;
 using EvviRio.AppCode.Controls;
 using EvviRio.AppCode.UIFactory;
 using EvviRio.Forms;
+using EvviRio.Models;
 using EvviRio.Properties;
 
 namespace EvviRio
@@ -20,8 +22,21 @@ namespace EvviRio
         /// </summary>
         public static Cfg myConfig = new Cfg();
 
+        /// <summary>
+        /// The menu tile of each document type and the privilege that enables it.
+        /// </summary>
+        private readonly Dictionary<TypDokumentu, ImageButtonText> kafelki = new Dictionary<TypDokumentu, ImageButtonText>();
+        private readonly Dictionary<TypDokumentu, PrivilageType> uprawnienia = new Dictionary<TypDokumentu, PrivilageType>
+        {
+            { TypDokumentu.Przyjecie, PrivilageType.PRZ }, { TypDokumentu.Wydanie, PrivilageType.WYD },
+            { TypDokumentu.Kompletacja, PrivilageType.KOM }, { TypDokumentu.Inwentaryzacja, PrivilageType.INW },
+            { TypDokumentu.Reorganizacja, PrivilageType.LOK }, { TypDokumentu.SpisLokalizacji, PrivilageType.LOI },
+            { TypDokumentu.Rozpakowanie, PrivilageType.LOR }
+        };
+
         private Label label1;
         private Label label2;
+        private ImageButtonText bStany;
         private ImageButtonText bWyloguj;
         private ImageButtonText bUstawienia;
         private ImageButtonText autoCls;
@@ -59,9 +74,72 @@ namespace EvviRio
             label1.Text = string.Format("Użytkownik: {0}", myConfig.MySession.MyUser.KOD);
             label2.Text = string.Format("Terminal: {0} {1}", terminal.NR, terminal.OPIS);
             bUstawienia.Visible = myConfig.MySession.MyUser.MyPrivilage.IsAdmin();
+            UstawMenu();
             autoCls.Visible = true;
             if (!terminal.WyswietlaniePrzyciskuZamknij)
                 Tools.disableClose(this);
+        }
+
+        /// <summary>
+        /// Each tile is enabled by its privilege (present and not "none") and shows its
+        /// documents' counter, finished/all.
+        /// </summary>
+        private void UstawMenu()
+        {
+            List<Privilage> p = myConfig.MySession.MyUser.MyPrivilage;
+            List<Oper> oper = Oper.getDataWs();
+            foreach (KeyValuePair<TypDokumentu, ImageButtonText> k in kafelki)
+            {
+                k.Value.Enabled = p.GetValue(uprawnienia[k.Key], "none") != "none";
+                k.Value.Tag = oper == null ? null : string.Format("[{0}]", oper.GetCountByType(k.Key));
+                k.Value.Invalidate();
+            }
+            bStany.Enabled = p.GetValue(PrivilageType.STN, "none") != "none";
+        }
+
+        internal void OtworzDokumenty(TypDokumentu typDokumentu)
+        {
+            Logger.Log(TypLog.AkcjaMenu, kafelki[typDokumentu].Text);
+            using (DokumentyForm f = new DokumentyForm(typDokumentu))
+            {
+                f.ShowDialog();
+            }
+            UstawMenu();
+        }
+
+        internal void OtworzStany()
+        {
+            Logger.Log(TypLog.AkcjaMenu, bStany.Text);
+            using (StanyForm f = new StanyForm())
+            {
+                f.ShowDialog();
+            }
+        }
+
+        private void kafelek_Click(object sender, EventArgs e)
+        {
+            foreach (KeyValuePair<TypDokumentu, ImageButtonText> k in kafelki)
+                if (k.Value == sender)
+                    OtworzDokumenty(k.Key);
+        }
+
+        private void bStany_Click(object sender, EventArgs e)
+        {
+            OtworzStany();
+        }
+
+        private ImageButtonText Kafelek(string text, Image image, string kolor, int nr)
+        {
+            ImageButtonText b = new ImageButtonText();
+            b.BackColor = Color.FromArgb(255, kolor.ToColor());
+            b.Font = new Font("Tahoma", 10F, FontStyle.Bold);
+            b.Image = image;
+            b.Location = new Point(3 + (nr % 2) * 318, 50 + (nr / 2) * 86);
+            b.Name = "kafelek" + nr;
+            b.Size = new Size(314, 80);
+            b.Text = text;
+            this.Controls.Add(b);
+            return b;
         }
 
         private void bWyloguj_Click(object sender, EventArgs e)
@@ -100,6 +178,20 @@ namespace EvviRio
             this.bUstawienia = new ImageButtonText();
             this.autoCls = new ImageButtonText();
             this.SuspendLayout();
+            // 
+            // kafelki
+            // 
+            this.kafelki.Add(TypDokumentu.Przyjecie, Kafelek("Przyjęcie", Resources.reply, MacroColors.PRZYJĘCIE, 0));
+            this.kafelki.Add(TypDokumentu.Wydanie, Kafelek("Wydanie", Resources.upload, MacroColors.WYDANIE, 1));
+            this.kafelki.Add(TypDokumentu.Kompletacja, Kafelek("Kompletacja", Resources.check_square_o, MacroColors.KOMPLETACJA, 2));
+            this.kafelki.Add(TypDokumentu.Inwentaryzacja, Kafelek("Inwentaryzacja", Resources.clipboard, MacroColors.INWENTURA, 3));
+            this.kafelki.Add(TypDokumentu.Reorganizacja, Kafelek("Reorganizacja", Resources.retweet, MacroColors.REORGANIZACJA, 4));
+            this.kafelki.Add(TypDokumentu.SpisLokalizacji, Kafelek("Spis lokalizacji", Resources.sort_amount_asc, MacroColors.REORGANIZACJA, 5));
+            this.kafelki.Add(TypDokumentu.Rozpakowanie, Kafelek("Rozpakowanie", Resources.package_system, MacroColors.REORGANIZACJA, 6));
+            foreach (ImageButtonText b in this.kafelki.Values)
+                b.Click += new EventHandler(this.kafelek_Click);
+            this.bStany = Kafelek("Stany", Resources.bar_chart_o, MacroColors.STANYMAG, 7);
+            this.bStany.Click += new EventHandler(this.bStany_Click);
             // 
             // label1
             // 

@@ -31,6 +31,10 @@ namespace EvviRio.Tests
                 Assert.Contains(sesja.MyUser.MyPrivilage, p => p.KOD == "PRZ");
                 Assert.Equal("PRZ-01", sesja.MyUser.DomyslnaLokalizacjaDlaUsera.KOD);
                 Assert.Empty(d.Komunikaty);
+
+                var kafelki = main.Controls.OfType<ImageButtonText>().Where(b => b.Name.StartsWith("kafelek")).ToDictionary(b => b.Text);
+                Assert.Equal(new[] { "Przyjęcie", "Wydanie", "Kompletacja", "Stany" }, kafelki.Values.Where(b => b.Enabled).Select(b => b.Text));
+                Assert.Equal("[1/3]", kafelki["Przyjęcie"].Tag);
             }
         }
 

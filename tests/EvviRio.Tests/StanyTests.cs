@@ -14,10 +14,10 @@ namespace EvviRio.Tests
         [Fact]
         public void ZeskanowanyMaterialPokazujeStanNaLokalizacjach()
         {
-            using (var erp = new Erp())
+            using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj(erp, "JKOWALSKI", "1234");
+                Erp.Zaloguj("JKOWALSKI", "1234");
                 using (var f = new StanyForm())
                 {
                     f.Show();
@@ -40,10 +40,10 @@ namespace EvviRio.Tests
         [Fact]
         public void StanLokalizacjiIKodNieznany()
         {
-            using (var erp = new Erp())
+            using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj(erp, "ADMIN", "admin");
+                Erp.Zaloguj("ADMIN", "admin");
                 using (var f = new StanyForm())
                 {
                     f.Show();
@@ -63,17 +63,6 @@ namespace EvviRio.Tests
                     Assert.Equal(string.Empty, Erp.Pole<Label>(f, "label3").Text);
                 }
             }
-        }
-
-        /// <summary>
-        /// Reads the settings first, as MainForm does at start, so that the version matches the
-        /// server's and login asks nothing.
-        /// </summary>
-        private static void Zaloguj(Erp erp, string kod, string haslo)
-        {
-            MainForm.myConfig.MyDevice.Read();
-            Erp.Ustaw(MainForm.myConfig.MyDevice, erp.Url, Erp.Haslo);
-            Erp.Zaloguj(kod, haslo);
         }
 
         private static void Klawisz(Form f, Keys k)
