@@ -89,9 +89,7 @@ namespace EvviRio.Tests
 
         private static PozycjeForm Otworz(TypDokumentu typ, string sym, bool ukryj)
         {
-            // "Nie" declines the update that the login offers when the program's version is not read.
-            using (new Dialogi("Nie"))
-                Erp.Zaloguj("ADMIN", "admin");
+            Erp.Zaloguj("ADMIN", "admin");
             MainForm.myConfig.MyDevice.HideCompetedLines = ukryj;
             var f = new PozycjeForm(Eann.getDataWs(typ, false).Single(h => h.SYM == sym));
             f.Show();
