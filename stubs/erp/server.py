@@ -194,11 +194,11 @@ def copy_order(doc_id, typ, zam_id, mag_id, user):
             src = q1("SELECT s.ID_LOK, s.TW FROM STAN_MAG s JOIN LOKALIZACJA l ON l.ID = s.ID_LOK "
                      "WHERE s.ID_MAT = ? AND s.ID_PAL IS NULL AND s.ILD > 0 AND l.BLOK <> 'T' "
                      "AND (? = '' OR s.SCEAN = ?) AND (? IS NULL OR l.ID_MAG = ?) "
-                     "ORDER BY s.TW = '', s.TW, s.ILD DESC LIMIT 1", l['ID_MAT'], l['SCEAN'], l['SCEAN'], mag_id, mag_id)
+                     "ORDER BY s.TW = '0000/00/00', s.TW, s.ILD DESC LIMIT 1", l['ID_MAT'], l['SCEAN'], l['SCEAN'], mag_id, mag_id)
         il2 = l['IL'] / l['WS2'] if l['WS2'] else 0
         ex('INSERT INTO DOKUMENT_POZ (ID_DOK, LP, ID_MAT, T, EAN, SCEAN, TW, IL, IL2, WS2, ID_LOKZ, ID_UZYT) '
            'VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)', doc_id, lp, l['ID_MAT'], l['KTM'], l['KODK'], l['SCEAN'],
-           src['TW'] if src else '', l['IL'], il2, l['WS2'], src['ID_LOK'] if src else None, nid(user))
+           src['TW'] if src else '0000/00/00', l['IL'], il2, l['WS2'], src['ID_LOK'] if src else None, nid(user))
 
 
 def cud_eann(op, idadd, typ, rodz, stan, akt, ideanc, idkh, idzam, ref_zam, zlean, palean, lok_inw, txt1, idmg, user):

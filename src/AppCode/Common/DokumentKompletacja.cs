@@ -219,7 +219,7 @@ namespace EvviRio.AppCode.Common {
                         stan = Stan.getDataWs(editData.Material.KODK, editData.IdAddEann);
                         stanWymaganyLocal = stan.Where(x => x.ID_LOK == editData.Lokalizacja.IDADD && (x.TW == editData.Tw_biez || !editData.Material.CzyWymaganaKontrolaTerminuWaznosci));
                         ksumilsum = this.NaglowekDokumentu.Pozycje
-                            .Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
+                            .Where(x => x.T == editData.Material.KTM && x.LOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
                             .GroupBy(p => p.SCEAN)
                                 .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (stanWymaganyLocal.Any()) {

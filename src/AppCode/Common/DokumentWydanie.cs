@@ -158,7 +158,7 @@ namespace EvviRio.AppCode.Common
                     // Stock is filtered by location and by the current expiry term Tw_biez, so
                     // stock under a different term at the same location does not count.
                     stEnum = Stan.getDataWs(editData.Material.KODK, editData.IdAddEann).Where(x => x.ID_LOK == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez);
-                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
+                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.T == editData.Material.KTM && x.LOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
                     .GroupBy(p => p.SCEAN).Select(g =>
                         new SumaIlosci { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) });
                     if (stEnum.Any())
