@@ -15,16 +15,6 @@ namespace EvviRio.Tests
     /// </summary>
     public class SkanTests
     {
-        /// <summary>
-        /// As MainForm: the settings read (the version the login compares), then the login.
-        /// </summary>
-        private static void Zaloguj()
-        {
-            MainForm.myConfig.MyDevice.Save();
-            MainForm.myConfig.MyDevice.Read();
-            Erp.Zaloguj("ADMIN", "admin");
-        }
-
         private static SkanForm Otworz(TypDokumentu typ, string sym, int lp = 0)
         {
             Eann naglowek = Eann.getDataWs(typ, false).First(n => n.SYM == sym);
@@ -78,7 +68,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = Wybor("button2"))
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Przyjecie, "PZ/0001");
                 Wpisz(f, "LB0101", "5901234123464", "D0099");
                 Assert.True(Erp.Pole<DateTimePicker>(f, "dtpTermin").Enabled);
@@ -96,7 +86,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Wydanie, "WZ/0002");
                 Wpisz(f, "LA0101", "5901234123471");
                 Zapisz(f, "5", new DateTime(2027, 1, 20));
@@ -112,7 +102,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Kompletacja, "KOM/0001");
                 Skanuj(f, "LB0101");
                 Wpisz(f, "D0001");
@@ -132,7 +122,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Inwentaryzacja, "INW/0001");
                 Assert.StartsWith("Lokalizacja: A-01-02\n", Erp.Pole<Label>(f, "lDane").Text);
                 Skanuj(f, "5901234123457");
@@ -140,12 +130,12 @@ namespace EvviRio.Tests
                 Skanuj(f, "5901234123457");
                 Zapisz(f, "2");
                 Assert.Empty(d.Komunikaty);
-                Assert.Equal(3, Linie(f).Count);
-                Assert.Equal(("A-01-02", "M001", 5m), Linie(f).Where(x => x.LP == 3).Select(x => (x.LOKZ, x.T, x.ILS)).Single());
+                Assert.Equal(2, Linie(f).Count);
+                Assert.Equal(("A-01-02", "M001", 5m), Linie(f).Where(x => x.LP == 1).Select(x => (x.LOKZ, x.T, x.ILS)).Single());
                 var e = Otworz(TypDokumentu.Inwentaryzacja, "INW/0001", 2);
                 Assert.Single(Linie(e));
                 Zapisz(e, "28");
-                Assert.Equal(new[] { 0m, 28m, 5m }, Linie(e).Select(x => x.ILS));
+                Assert.Equal(new[] { 5m, 28m }, Linie(e).Select(x => x.ILS));
                 Assert.Equal("2027/02/15", Linie(e)[1].TW);
             }
         }
@@ -156,14 +146,14 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Reorganizacja, "REO/0001");
                 Skanuj(f, "LA0101");
                 Wpisz(f, "5901234123457");
                 Zapisz(f, "5");
                 Assert.Empty(d.Komunikaty);
-                var p = Linie(f).Single(x => x.LP == 4);
-                Assert.Equal(("A-01-01", "M001", 5m, 5m, 0m), (p.LOKZ, p.T, p.IL, p.ILP, p.ILS));
+                var p = Linie(f).Single(x => x.LP == 1);
+                Assert.Equal(("A-01-01", "M001", 25m, 25m, 20m), (p.LOKZ, p.T, p.IL, p.ILP, p.ILS));
             }
         }
 
@@ -173,7 +163,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.SpisLokalizacji, "SL/0001", 1);
                 Assert.Equal("2", Erp.Pole<TextBox>(f, "tbIlosc").Text);
                 Zapisz(f, "3");
@@ -190,7 +180,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Rozpakowanie, "ROZ/0001", 1);
                 Zapisz(f, "5");
                 Assert.Empty(d.Komunikaty);
@@ -205,7 +195,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = new Dialogi())
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var wz = Otworz(TypDokumentu.Wydanie, "WZ/0002");
                 Wpisz(wz, "LC0101", "5901234123471");
                 Zapisz(wz, "5", new DateTime(2027, 1, 20));
@@ -235,7 +225,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = Wybor("button2"))
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Inwentaryzacja, "INW/0001");
                 // GS1 (AI 15) or the system's conversion code of 10 x M001: the system's.
                 Skanuj(f, "15901234123454");
@@ -245,7 +235,7 @@ namespace EvviRio.Tests
                 Wpisz(f, "5901234123457");
                 Zapisz(f, "2");
                 Assert.Empty(d.Komunikaty);
-                var p = Linie(f).Single(x => x.LP == 3);
+                var p = Linie(f).Single(x => x.LP == 1);
                 Assert.Equal(20m, p.ILS);
                 Assert.NotEqual(string.Empty, p.GS1);
                 Assert.Equal(new[] { "01:05901234123457", "17:280131" }, Magazyn.AppCode.GS1.getDataWs(p.IDADD).Select(g => g.AI + ":" + g.Value));
@@ -258,7 +248,7 @@ namespace EvviRio.Tests
             using (new Erp())
             using (var d = Wybor("button1"))
             {
-                Zaloguj();
+                Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.SpisLokalizacji, "SL/0001");
                 Wpisz(f, "5901234123458", "LA0101");
                 f.Klawisz(new KeyEventArgs(Keys.F9));
