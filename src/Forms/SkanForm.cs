@@ -108,13 +108,16 @@ namespace EvviRio.Forms
         }
 
         /// <summary>
-        /// The location suggested for a new line: on pallet documents only when
-        /// PodpowiadanieLokalizacjiDlaWydanPaletowych (pallet issues), else per
+        /// The location of a new line: the header's LOK_INW where locations are not scanned (Spis
+        /// lokalizacji, inventory-location reorganisation); else the suggested one: on pallet
+        /// documents only when PodpowiadanieLokalizacjiDlaWydanPaletowych (pallet issues), else per
         /// PodpowiadanieLokalizacji; within the operation the document's last location, else the
         /// user's default one.
         /// </summary>
         private Lok Podpowiedz()
         {
+            if (!strategia.Skanowanie.Lokalizacja && !string.IsNullOrEmpty(naglowek.LOK_INW))
+                return Lok.getDataWs(naglowek.LOK_INW).FirstOrDefault();
             bool podpowiadaj = naglowek.paletowe ? strategia.PodpowiadanieLokalizacjiDlaWydanPaletowych
                 : strategia.PodpowiadanieLokalizacji != TrybPodpowiadaniaLokalizacji.NiePodpowiadaj;
             if (!podpowiadaj)

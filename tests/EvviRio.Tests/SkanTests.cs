@@ -158,19 +158,18 @@ namespace EvviRio.Tests
         }
 
         [Fact]
-        public void SpisLokalizacjiEdycjaPozycji()
+        public void SpisLokalizacjiNaLokalizacjiNaglowka()
         {
             using (new Erp())
             using (var d = new Dialogi())
             {
                 Erp.Zaloguj("ADMIN", "admin");
-                var f = Otworz(TypDokumentu.SpisLokalizacji, "SL/0001", 1);
-                Assert.Equal("2", Erp.Pole<TextBox>(f, "tbIlosc").Text);
+                var f = Otworz(TypDokumentu.SpisLokalizacji, "SL/0001");
+                Wpisz(f, "5901234123457");
                 Zapisz(f, "3");
                 Assert.Empty(d.Komunikaty);
-                Assert.Equal(DialogResult.OK, f.DialogResult);
-                var p = Linie(f).Single();
-                Assert.Equal(("A-01-01", "2027/01/20", 3m, 3m), (p.LOKZ, p.TW, p.ILP, p.ILS));
+                var p = Linie(f).Single(x => x.LP == 2);
+                Assert.Equal(("INW-01", "M001", 3m, 3m, 3m), (p.LOKZ, p.T, p.IL, p.ILP, p.ILS));
             }
         }
 
@@ -181,11 +180,12 @@ namespace EvviRio.Tests
             using (var d = new Dialogi())
             {
                 Erp.Zaloguj("ADMIN", "admin");
-                var f = Otworz(TypDokumentu.Rozpakowanie, "ROZ/0001", 1);
-                Zapisz(f, "5");
+                var f = Otworz(TypDokumentu.Rozpakowanie, "ROZ/0001");
+                Wpisz(f, "LP0101", "PAL00004", "5901234123488");
+                Zapisz(f, "6");
                 Assert.Empty(d.Komunikaty);
-                var p = Linie(f).Single();
-                Assert.Equal(("PAL00001", "M001", 5m, 5m), (p.PALEAN, p.T, p.ILP, p.ILS));
+                var p = Linie(f).Single(x => x.LP == 2);
+                Assert.Equal(("PAL00004", "M004", 6m, 6m), (p.PALEAN, p.T, p.ILP, p.ILS));
             }
         }
 
@@ -257,7 +257,7 @@ namespace EvviRio.Tests
                 Assert.Equal("Lokalizacja A-01-01", drzewo.Nodes[0].Text);
                 Assert.Equal("Lokalizacja", drzewo.Nodes[2].Text);
                 Wpisz(f, "M001");
-                Assert.Equal("Lokalizacja: \nMateriał: M001 Mąka pszenna typ 450 1 kg\nIdentyfikator: \nPaleta: ", Erp.Pole<Label>(f, "lDane").Text);
+                Assert.Equal("Lokalizacja: INW-01\nMateriał: M001 Mąka pszenna typ 450 1 kg\nIdentyfikator: \nPaleta: ", Erp.Pole<Label>(f, "lDane").Text);
                 Assert.Equal(new[] { "Błąd sumy kontrolnej kodu 5901234123458.", "Kodu LA0101 nie można skanować na tym dokumencie (Spis)." }, d.Komunikaty);
             }
         }

@@ -18,6 +18,8 @@ namespace EvviRio.AppCode.Common
             DisplayDocName = "Rozpakowanie";
             CzyOknoWyboruKhZlec = true;
             CzyMoznaEdytowac_Palete = false;
+            // The source pallet is scanned (VerifyPaletaPozycje asks for it).
+            Skanowanie.Palety = true;
             WyswietlacOpcjePopUp_ukryjZrealizowanePozycje = false;
             DetailEanp = new FieldDef()
             {
