@@ -22,7 +22,7 @@ namespace EvviRio.Tests
                 {
                     f.Show();
                     Assert.Equal("Przyjęcia", f.Text);
-                    d.Inne = o => { if (o is NaglowekForm n) Pozniej(n, n.Zapisz); else o.Close(); };
+                    d.Inne = o => { if (o is NaglowekForm n) n.Zapisz(); else o.Close(); };
 
                     f.Nowy();
                     Eann nowy = Wybrany(f);
@@ -65,7 +65,7 @@ namespace EvviRio.Tests
                         ((NaglowekForm)o).SzukajKh();
                         Erp.Pole<ComboBox>(o, "cbZam").SelectedIndex = 1;
                         Erp.Pole<ComboBox>(o, "cbZlec").SelectedIndex = 1;
-                        Pozniej(o, ((NaglowekForm)o).Zapisz);
+                        ((NaglowekForm)o).Zapisz();
                     };
                     f.Nowy();
                     Eann z = Wybrany(f);
@@ -75,7 +75,7 @@ namespace EvviRio.Tests
                     d.Inne = o =>
                     {
                         Erp.Pole<RadioButton>(o, "rbWewnetrzny").Checked = true;
-                        Pozniej(o, ((NaglowekForm)o).Zapisz);
+                        ((NaglowekForm)o).Zapisz();
                     };
                     f.Nowy();
                     Eann w = Wybrany(f);
@@ -90,7 +90,7 @@ namespace EvviRio.Tests
                     d.Inne = o =>
                     {
                         dostepne = new[] { "rbZewnetrzny", "cbKh", "cbZlec", "cbPaletowe" }.Select(c => Erp.Pole<Control>(o, c).Enabled).ToArray();
-                        Pozniej(o, ((NaglowekForm)o).Zapisz);
+                        ((NaglowekForm)o).Zapisz();
                     };
                     f.Nowy();
                     Assert.Equal(new[] { false, false, false, true }, dostepne);
@@ -122,7 +122,7 @@ namespace EvviRio.Tests
                     d.Inne = o =>
                     {
                         Erp.Pole<CheckBox>(o, "cbPaletowe").Checked = true;
-                        Pozniej(o, ((NaglowekForm)o).Zapisz);
+                        ((NaglowekForm)o).Zapisz();
                     };
                     f.Nowy();
                     Eann p = Wybrany(f);
@@ -150,7 +150,7 @@ namespace EvviRio.Tests
                             widoczne.AddRange(new[] { "tbPalean", "tbLokInw", "cbPaletowe" }.Select(c => Erp.Pole<Control>(o, c).Visible && Erp.Pole<Control>(o, c).Enabled));
                             Erp.Pole<TextBox>(o, "tbPalean").Text = Erp.Pole<TextBox>(o, "tbPalean").Visible ? "PAL00005" : string.Empty;
                             Erp.Pole<TextBox>(o, "tbLokInw").Text = "P-01-03";
-                            Pozniej(o, ((NaglowekForm)o).Zapisz);
+                            ((NaglowekForm)o).Zapisz();
                         };
                         f.Nowy();
                         Assert.Equal(typ == TypDokumentu.Rozpakowanie ? "PAL00005" : "", Wybrany(f).PALEAN);
@@ -173,7 +173,7 @@ namespace EvviRio.Tests
                 using (var f = new DokumentyForm(TypDokumentu.Reorganizacja))
                 {
                     f.Show();
-                    d.Inne = o => Pozniej(o, ((NaglowekForm)o).Zapisz);
+                    d.Inne = o => ((NaglowekForm)o).Zapisz();
                     f.Nowy();
                     Assert.Equal(
                         new[] { TypReorganizacji.Zwykla, TypReorganizacji.LokalizacjaInwentaryzacyjna, TypReorganizacji.Rozpakowanie, TypReorganizacji.Zwykla },
@@ -215,23 +215,14 @@ namespace EvviRio.Tests
         }
 
         /// <summary>
-        /// A fresh stand-in with ADMIN logged in; Device.Read first gives the version that the
-        /// login compares with the server's ver.txt (else it offers the update).
+        /// A fresh stand-in with ADMIN logged in.
         /// </summary>
         private static Erp Zaloguj()
         {
-            MainForm.myConfig.MyDevice.Read();
             var erp = new Erp();
             Erp.Zaloguj("ADMIN", "admin");
             return erp;
         }
-
-        /// <summary>
-        /// Runs a step of a dialog from its message loop, not inside Dialogi's timer tick: under
-        /// Mono the timer does not tick again until its handler returns, so a message box opened
-        /// by the step would go unanswered.
-        /// </summary>
-        private static void Pozniej(Form f, Action krok) => f.BeginInvoke(krok);
 
         private static DataGrid Grid(DokumentyForm f) => Erp.Pole<DataGrid>(f, "dataGrid1");
 

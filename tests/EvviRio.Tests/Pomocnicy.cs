@@ -105,7 +105,8 @@ namespace EvviRio.Tests
     /// <summary>
     /// Answers the program's modal dialogs while a test runs: each open EvviRio.MessageBox is
     /// recorded and answered with the button whose text is next in Odpowiedzi (else "Tak"/"OK");
-    /// any other modal form goes once to Inne.
+    /// any other modal form goes once to Inne, run from the form's message loop (a message box it
+    /// opens is then answered too: the timer does not tick inside its own handler).
     /// </summary>
     public sealed class Dialogi : IDisposable
     {
@@ -131,7 +132,7 @@ namespace EvviRio.Tests
                     }
                     else if (Inne != null && obsluzone.Add(f))
                     {
-                        Inne(f);
+                        f.BeginInvoke(new Action(() => Inne(f)));
                     }
                 }
             };
