@@ -51,6 +51,32 @@ namespace EvviRio.Tests
         }
 
         [Fact]
+        public void KafelekOtwieraDokumentyIOdswiezaLicznik()
+        {
+            using (new Erp())
+            using (var d = new Dialogi { Inne = o => Erp.Zaloguj("ADMIN", "admin", (LoginForm)o) })
+            using (var main = new MainForm())
+            {
+                main.Show();
+                var przyjecie = main.Controls.OfType<ImageButtonText>().Single(b => b.Text == "Przyjęcie");
+                Assert.Equal("[1/3]", przyjecie.Tag);
+                d.Inne = o =>
+                {
+                    if (o is NaglowekForm n)
+                        n.Zapisz();
+                    else
+                    {
+                        ((DokumentyForm)o).Nowy();
+                        o.Close();
+                    }
+                };
+                Erp.Klik(przyjecie);
+                Assert.Equal("[1/4]", przyjecie.Tag);
+                Assert.Contains("Przyjęcie", Sql("select OPIS from LOG where TYP = 'AkcjaMenu'"));
+            }
+        }
+
+        [Fact]
         public void WewnetrznyIZewnetrznyKontrahentZamowienieZlecenie()
         {
             using (Zaloguj())

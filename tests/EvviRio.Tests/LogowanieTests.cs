@@ -16,13 +16,7 @@ namespace EvviRio.Tests
             using (var d = new Dialogi())
             using (var main = new MainForm())
             {
-                d.Inne = f =>
-                {
-                    var combo = Erp.Pole<ComboBox>(f, "comboBox1");
-                    combo.SelectedItem = ((List<Models.User>)combo.DataSource).First(u => u.KOD == "JKOWALSKI");
-                    Erp.Pole<TextBox>(f, "textBox1").Text = "1234";
-                    ((LoginForm)f).Zaloguj();
-                };
+                d.Inne = f => Erp.Zaloguj("JKOWALSKI", "1234", (LoginForm)f);
                 main.Show();
 
                 Assert.Equal("Użytkownik: JKOWALSKI", Erp.Pole<Label>(main, "label1").Text);

@@ -50,11 +50,11 @@ namespace EvviRio.Tests
         }
 
         /// <summary>
-        /// Logs in through LoginForm's own code.
+        /// Logs in through LoginForm's own code (on the given login window, else a new one).
         /// </summary>
-        public static LoginForm Zaloguj(string kod, string haslo)
+        public static LoginForm Zaloguj(string kod, string haslo, LoginForm f = null)
         {
-            var f = new LoginForm(true);
+            f = f ?? new LoginForm(true);
             var combo = Pole<ComboBox>(f, "comboBox1");
             combo.SelectedItem = ((List<User>)combo.DataSource).First(u => u.KOD == kod);
             Pole<TextBox>(f, "textBox1").Text = haslo;
