@@ -22,15 +22,27 @@ namespace EvviRio.Tests
                 {
                     f.Show();
                     Assert.Equal("Przyjęcia", f.Text);
-                    d.Inne = o => { if (o is NaglowekForm n) n.Zapisz(); else o.Close(); };
+                    d.Inne = o =>
+                    {
+                        if (o is NaglowekForm n)
+                            n.Zapisz();
+                        else if (o is UwagiForm u)
+                        {
+                            u.textBox1.Text = "Uwagi\\do dostawy";
+                            Erp.Klik(u.Controls.OfType<ImageButtonText>().Single(b => b.Text == "Zapisz"));
+                        }
+                        else
+                            o.Close();
+                    };
 
                     f.Nowy();
                     Eann nowy = Wybrany(f);
                     Assert.Equal(new[] { "PZ/0004", "O", "K001" }, new[] { nowy.SYM, nowy.STAN, nowy.KODKH });
                     f.Otworz();
                     Assert.Equal("R", Wybrany(f).STAN);
+                    MainForm.myConfig.MySession.MyMeritDeviceConfig.WyswietlanieUwag = true;
                     f.Gotowe();
-                    Assert.Equal("Z", Wybrany(f).STAN);
+                    Assert.Equal(("Z", "Uwagi\\do dostawy"), (Wybrany(f).STAN, Wybrany(f).TXT1));
                     Assert.False(Przycisk(f, "bUsun").Enabled);
 
                     f.Nowy();
