@@ -26,7 +26,6 @@ namespace EvviRio
         private ImageButtonText button1;
         private ImageButtonText button2;
         private ImageButtonText button3;
-        private System.ComponentModel.IContainer components = null;
 
         public LoginForm(bool pobierzUzytkownikow)
         {
@@ -115,15 +114,6 @@ namespace EvviRio
         {
             if (e.KeyCode == Keys.Enter)
                 Zaloguj();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

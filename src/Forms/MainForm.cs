@@ -40,7 +40,6 @@ namespace EvviRio
         private ImageButtonText bWyloguj;
         private ImageButtonText bUstawienia;
         private ImageButtonText autoCls;
-        private System.ComponentModel.IContainer components = null;
 
         public MainForm()
         {
@@ -159,15 +158,6 @@ namespace EvviRio
         private void autoCls_Click(object sender, EventArgs e)
         {
             Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

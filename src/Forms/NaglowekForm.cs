@@ -53,7 +53,6 @@ namespace EvviRio.Forms
         private TextBox tbLokInw;
         private ImageButtonText bZapisz;
         private ImageButtonText bAnuluj;
-        private System.ComponentModel.IContainer components = null;
 
         public NaglowekForm(Eann naglowek, DokumentComplex dokument)
         {
@@ -202,15 +201,6 @@ namespace EvviRio.Forms
         {
             DialogResult = DialogResult.Cancel;
             Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

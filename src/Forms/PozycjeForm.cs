@@ -64,7 +64,6 @@ namespace EvviRio.Forms
         private ImageButtonText bLokalizacje;
         private ImageButtonText bGotowe;
         private ImageButtonText bZamknij;
-        private System.ComponentModel.IContainer components = null;
 
         public PozycjeForm(Eann naglowek)
         {
@@ -383,15 +382,6 @@ namespace EvviRio.Forms
         private void miZeruj_Click(object sender, EventArgs e)
         {
             ZerujIlosc();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -48,7 +48,6 @@ namespace EvviRio.Forms
         private TreeView tvInfo;
         private ImageButtonText bZapisz;
         private ImageButtonText bZamknij;
-        private System.ComponentModel.IContainer components = null;
 
         /// <summary>
         /// strategia.NaglowekDokumentu holds the header with its lines; in edit mode it is left
@@ -364,15 +363,6 @@ namespace EvviRio.Forms
         private void bZamknij_Click(object sender, EventArgs e)
         {
             Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -31,7 +31,6 @@ namespace EvviRio.Forms
         private DataGridTextBoxColumn colILD;
         private DetailPanel detailPanel1;
         private ImageButtonText button1;
-        private System.ComponentModel.IContainer components = null;
 
         private readonly Scanner scanner = new Scanner();
 
@@ -150,15 +149,6 @@ namespace EvviRio.Forms
         private void button1_Click(object sender, EventArgs e)
         {
             Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -31,7 +31,6 @@ namespace EvviRio.Forms
         private ImageButtonText bZapisz;
         private ImageButtonText bAktualizuj;
         private ImageButtonText bAnuluj;
-        private System.ComponentModel.IContainer components = null;
 
         public UstawieniaForm()
         {
@@ -126,15 +125,6 @@ namespace EvviRio.Forms
         {
             DialogResult = DialogResult.Cancel;
             Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private Label Etykieta(string text, int y)
