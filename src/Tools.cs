@@ -201,10 +201,35 @@ namespace EvviRio
             }
         }
 
+        /// <summary>
+        /// Unselects the rows of the bound list; called before a new DataSource is bound, since
+        /// Mono's DataGrid keeps the selected row numbers across a rebind.
+        /// </summary>
+        public static void UnSelectAll(this DataGrid dg)
+        {
+            try
+            {
+                var lst = dg.DataSource as System.Collections.IList;
+                for (int i = 0; lst != null && i < lst.Count; i++)
+                    if (dg.IsSelected(i))
+                        dg.UnSelect(i);
+            }
+            catch
+            {
+
+            }
+        }
+
+        /// <summary>
+        /// Selects the first row when there is one (on an empty list the grid would stop
+        /// following the current cell).
+        /// </summary>
         public static void SelectFirstRow(this DataGrid dg)
         {
             try
             {
+                if ((dg.DataSource as System.Collections.IList).Count == 0)
+                    return;
                 dg.CurrentRowIndex = 0;
                 dg.Select(dg.CurrentRowIndex);
             }

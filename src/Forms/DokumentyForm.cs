@@ -103,6 +103,7 @@ namespace EvviRio.Forms
         /// </summary>
         private void Pokaz()
         {
+            dataGrid1.UnSelectAll();
             dataGrid1.DataSource = Eann.getDataWs(typDokumentu, true);
             dataGrid1.SetPercentageColumnWidth<Eann>(new[] { 30, 22, 33, 15 }, string.Empty);
             dataGrid1.SelectFirstRow();
@@ -123,6 +124,7 @@ namespace EvviRio.Forms
             bGotowe.Enabled = naglowek != null && naglowek.AllowReady();
             bOtworz.Enabled = naglowek != null && naglowek.AllowEditPoz();
             bOtworz.Text = naglowek != null && naglowek.STAN == "R" ? "Otwórz" : "Rozpocznij";
+            bOtworz.Invalidate();
         }
 
         private static void UstawPrzycisk(ImageButtonText b, ButtonsDesc opis, bool dozwolone)

@@ -14,8 +14,8 @@ namespace EvviRio.Forms
     /// Header editor for a new header (new Eann(DokumentComplex)) or an existing one. What may be
     /// chosen follows the strategy: internal or external, the contractor and its order, the
     /// production order, the pallet flag, and for Rozpakowanie and Spis lokalizacji the pallet and
-    /// location texts. Pokaz asks the strategy's TextWhenKhZlecEditDisable instead when nothing
-    /// may be chosen.
+    /// location texts. When contractor and orders may not be chosen, Pokaz first asks the strategy's
+    /// TextWhenKhZlecEditDisable.
     /// </summary>
     public class NaglowekForm : MyForm
     {
@@ -24,8 +24,8 @@ namespace EvviRio.Forms
         private readonly MeritDeviceConfig terminal = MainForm.myConfig.MySession.MyMeritDeviceConfig;
 
         /// <summary>
-        /// False when the strategy lets nothing be chosen: then Pokaz asks instead of showing the
-        /// form.
+        /// False when the strategy lets neither the kind nor contractor, order or production order be
+        /// chosen: then Pokaz asks before showing the form.
         /// </summary>
         private readonly bool wybor;
 
@@ -65,13 +65,14 @@ namespace EvviRio.Forms
             bool lokalizacja = rozpakowanie || dokument.TypDokuemntu == TypDokumentu.SpisLokalizacji;
             wybor = dokument.CzyOknoWyboruKhZlec
                 && (dokument.CzyMoznaEdytowac_Wewnetrzny_Zewnetrzny || dokument.CzyMoznaEdytowac_ZamowieniaKontrahenta
-                    || dokument.CzyMoznaEdytowac_Zlecenia || dokument.CzyMoznaEdytowac_Palete || lokalizacja);
+                    || dokument.CzyMoznaEdytowac_Zlecenia);
 
             rbZewnetrzny.Checked = dokument.RodzajDokumentu == RodzajDokumentu.Zewnetrzny;
             rbWewnetrzny.Checked = !rbZewnetrzny.Checked;
             rbWewnetrzny.Enabled = rbZewnetrzny.Enabled = wybor && dokument.CzyMoznaEdytowac_Wewnetrzny_Zewnetrzny;
-            cbPaletowe.Checked = dokument.CzyDokumentJestPaletowy;
-            cbPaletowe.Enabled = wybor && dokument.CzyMoznaEdytowac_Palete;
+            // An existing header starts from its own pallet flag (RODZ).
+            cbPaletowe.Checked = string.IsNullOrEmpty(naglowek.IDADD) ? dokument.CzyDokumentJestPaletowy : naglowek.paletowe;
+            cbPaletowe.Enabled = dokument.CzyOknoWyboruKhZlec && dokument.CzyMoznaEdytowac_Palete;
             lPalean.Visible = tbPalean.Visible = rozpakowanie;
             lLokInw.Visible = tbLokInw.Visible = lokalizacja;
             tbPalean.Text = naglowek.PALEAN;
@@ -95,16 +96,14 @@ namespace EvviRio.Forms
         }
 
         /// <summary>
-        /// The editor as a dialog, or, when nothing may be chosen, the strategy's question; a yes
-        /// saves the header as it is.
+        /// The editor as a dialog; when contractor and orders may not be chosen, after the
+        /// strategy's question, whose yes leads to the pallet flag and texts that remain.
         /// </summary>
         internal DialogResult Pokaz()
         {
-            if (wybor)
-                return ShowDialog();
-            if (Dialogs.Ask(dokument.TextWhenKhZlecEditDisable, dokument.DisplayDocName) == Dialogs.DialogResult.Yes)
-                Zapisz();
-            return DialogResult;
+            if (!wybor && Dialogs.Ask(dokument.TextWhenKhZlecEditDisable, dokument.DisplayDocName) != Dialogs.DialogResult.Yes)
+                return DialogResult.Cancel;
+            return ShowDialog();
         }
 
         /// <summary>

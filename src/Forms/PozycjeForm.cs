@@ -141,6 +141,7 @@ namespace EvviRio.Forms
             strategia.FillARR(naglowek.Pozycje);
             strategia.SetShow(naglowek.Pozycje, ukryjZrealizowane);
             miUkryj.Checked = ukryjZrealizowane;
+            dataGrid1.UnSelectAll();
             dataGrid1.DataSource = naglowek.Pozycje.Where(p => p.SHOW).ToList();
             dataGrid1.SetPercentageColumnWidth<Eanp>(szerokosci, string.Empty);
             dataGrid1.SelectFirstRow();
@@ -291,6 +292,8 @@ namespace EvviRio.Forms
                 gs1 = GS1.getDataWs(p.IDADD);
             }
             dpPaleta.SetLabels<Paln>(strategia.DetailPaleta, paleta);
+            dgPalp.UnSelectAll();
+            dgGS1.UnSelectAll();
             dgPalp.DataSource = paleta == null || paleta.Pozycje == null ? new List<Palp>() : paleta.Pozycje;
             dgGS1.DataSource = gs1 ?? new List<GS1>();
         }

@@ -88,6 +88,7 @@ namespace EvviRio.Forms
                 label3.Text = NazwaTypu(Tools.ConvertToTypStan(stany[0].TYP));
             }
 
+            dataGrid1.UnSelectAll();
             dataGrid1.DataSource = stany;
             dataGrid1.SetPercentageColumnWidth<Stan>(new int[] { 22, 18, 22, 20, 18 }, string.Empty);
             dataGrid1.SelectFirstRow();

@@ -135,14 +135,14 @@ namespace EvviRio.Tests
                     Assert.Equal("W", Wybrany(f).RODZ);
                 }
 
-                // Nothing to choose: the strategy's question instead of the editor.
+                // No contractor or order to choose: the strategy's question before the editor.
                 var s = new DokumentInwentaryzacja(false) { CzyOknoWyboruKhZlec = false };
                 d.Odpowiedzi.Enqueue("Nie");
                 using (var n = new NaglowekForm(new Eann(s), s))
                     Assert.NotEqual(DialogResult.OK, n.Pokaz());
                 using (var n = new NaglowekForm(new Eann(s), s))
                     Assert.Equal(DialogResult.OK, n.Pokaz());
-                Assert.Equal(2, d.Komunikaty.Count(k => k.StartsWith("Czy rozpocząć inwentaryzację?")));
+                Assert.Equal(3, d.Komunikaty.Count(k => k.StartsWith("Czy rozpocząć inwentaryzację?")));
                 Assert.Equal(3, Eann.getDataWs(TypDokumentu.Inwentaryzacja, false).Count);
             }
         }
@@ -249,6 +249,41 @@ namespace EvviRio.Tests
                     f.Show();
                     Assert.Equal(new[] { false, false, false, true }, new[] { "bNowy", "bEdytuj", "bUsun", "bOtworz" }.Select(b => Przycisk(f, b).Enabled));
                 }
+            }
+        }
+
+        [Fact]
+        public void SiatkaPoUsunieciuWybranegoOstatniegoWierszaPrzyjmujeKlikniecie()
+        {
+            using (Zaloguj())
+            using (var d = new Dialogi { Inne = o => ((NaglowekForm)o).Zapisz() })
+            using (var f = new DokumentyForm(TypDokumentu.Wydanie))
+            {
+                f.Show();
+                f.Nowy();
+                f.Usun();
+                Erp.KlikWiersz(Grid(f), 0);
+                Assert.Equal("WZ/0001", Wybrany(f).SYM);
+            }
+        }
+
+        [Fact]
+        public void PoprawionyNaglowekPaletowyPozostajePaletowy()
+        {
+            using (Zaloguj())
+            using (var d = new Dialogi())
+            using (var f = new DokumentyForm(TypDokumentu.Inwentaryzacja))
+            {
+                f.Show();
+                d.Inne = o =>
+                {
+                    Erp.Pole<CheckBox>(o, "cbPaletowe").Checked = true;
+                    ((NaglowekForm)o).Zapisz();
+                };
+                f.Nowy();
+                d.Inne = o => ((NaglowekForm)o).Zapisz();
+                f.Edytuj();
+                Assert.Equal("WP", Wybrany(f).RODZ);
             }
         }
 

@@ -72,6 +72,17 @@ namespace EvviRio.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
         }
 
+        /// <summary>
+        /// A mouse click on the first cell of a grid's row, as DataGrid takes it.
+        /// </summary>
+        public static void KlikWiersz(DataGrid g, int wiersz)
+        {
+            var r = g.GetCellBounds(wiersz, 0);
+            var e = new MouseEventArgs(MouseButtons.Left, 1, r.X + 2, r.Y + 2, 0);
+            foreach (string m in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(DataGrid).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { e });
+        }
+
         public static string KatalogRepo()
         {
             var d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);

@@ -87,6 +87,21 @@ namespace EvviRio.Tests
             }
         }
 
+        [Fact]
+        public void SiatkaOtwartaBezPozycjiWybieraKliknietyWiersz()
+        {
+            using (new Erp())
+            using (var f = Otworz(TypDokumentu.Wydanie, "WZ/0002", false))
+            using (var d = new Dialogi())
+            {
+                foreach (decimal ilosc in new[] { 1m, 2m })
+                    new Eanp { IDEANN = Naglowek(f).IDADD, IDMAT = "201", T = "M001", IDLOKZ = "101", ILS = ilosc }.Save();
+                f.WczytajPozycje();
+                Erp.KlikWiersz(Erp.Pole<DataGrid>(f, "dataGrid1"), 1);
+                Assert.Equal(2m, Erp.Pole<DataGrid>(f, "dataGrid1").GetCurrent<Eanp>().ILS);
+            }
+        }
+
         private static PozycjeForm Otworz(TypDokumentu typ, string sym, bool ukryj)
         {
             Erp.Zaloguj("ADMIN", "admin");
