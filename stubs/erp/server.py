@@ -219,6 +219,13 @@ def cud_eann(op, idadd, typ, rodz, stan, akt, ideanc, idkh, idzam, ref_zam, zlea
     must('KONTRAHENT', idkh, 'kontrahent')
     must('ZAMOWIENIE', idzam, 'zamówienie')
     must('MAGAZYN', idmg, 'magazyn')
+    if lok_inw:  # the header's warehouse is the one of its location
+        lok = q1('SELECT ID_MAG FROM LOKALIZACJA WHERE KOD = ? OR KODK = ?', lok_inw, lok_inw)
+        if not lok:
+            raise Refused('Nie znaleziono lokalizacji %s.' % lok_inw)
+        idmg = lok['ID_MAG']
+    if palean and not q1('SELECT ID FROM PALETA WHERE KODK = ?', palean):
+        raise Refused('Nie znaleziono palety %s.' % palean)
     if idadd is None:
         if typ not in PREFIX:
             raise Refused('Nieznany typ dokumentu %s.' % typ)
@@ -299,6 +306,9 @@ def cud_eanp(op, idadd, ideann, idmat, t, ean, scean, tw, il, ils, ilp, il2, ils
     if op != 'Zapis':
         raise Refused('Nieznana operacja %s.' % op)
     idmat, idlokz, idlokdo, idpal, idpaldo = nid(idmat), nid(idlokz), nid(idlokdo), nid(idpal), nid(idpaldo)
+    if doc['TYP'] == 'O':  # an unpacking line goes onto the header's pallet
+        pal = q1('SELECT ID FROM PALETA WHERE KODK = ?', doc['PALEAN'])
+        paldoean, idpaldo = doc['PALEAN'], pal['ID'] if pal else None
     must('MATERIAL', idmat, 'materiał')
     must('LOKALIZACJA', idlokz, 'lokalizacja')
     must('LOKALIZACJA', idlokdo, 'lokalizacja')

@@ -261,5 +261,29 @@ namespace EvviRio.Tests
                 Assert.Equal(new[] { "Błąd sumy kontrolnej kodu 5901234123458.", "Kodu LA0101 nie można skanować na tym dokumencie (Spis)." }, d.Komunikaty);
             }
         }
+
+        [Fact]
+        public void NoweRozpakowanieNaPaleteNaglowka()
+        {
+            using (new Erp())
+            using (var d = new Dialogi())
+            {
+                Erp.Zaloguj("ADMIN", "admin");
+                var s = new DokumentRozpakowanie();
+                using (var n = new NaglowekForm(new Eann(s), s))
+                {
+                    Erp.Pole<TextBox>(n, "tbPalean").Text = "PAL00005";
+                    Erp.Pole<TextBox>(n, "tbLokInw").Text = "P-01-03";
+                    n.Zapisz();
+                }
+                var f = Otworz(TypDokumentu.Rozpakowanie, "ROZ/0002");
+                Assert.Equal("MG02", Erp.Pole<Eann>(f, "naglowek").MAG);
+                Wpisz(f, "LP0101", "PAL00001", "5901234123457");
+                Zapisz(f, "5");
+                Assert.Equal(new[] { "Dokument ROZ/0002 został zapisany." }, d.Komunikaty);
+                var p = Linie(f).Single();
+                Assert.Equal(("PAL00001", "PAL00005", 5m), (p.PALEAN, p.PALDOEAN, p.ILS));
+            }
+        }
     }
 }
