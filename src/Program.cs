@@ -18,7 +18,7 @@ namespace EvviRio
         static void Main()
         {
             // Both run before MainForm is constructed.
-            Tools.CheckRegional();
+            if (!Tools.CheckRegional() || !Tools.CheckIsAlone()) return;
             Tools.SetMockDate();
 
             try

@@ -1,9 +1,11 @@
+using System.IO;
 using System.Linq;
 
 namespace MacroTerminal.Code
 {
     /// <summary>
-    /// A process running on this machine.
+    /// A process running on this machine, named as on the device by the program file it runs:
+    /// under Mono a process whose command line starts with mono is named by the .exe it runs.
     /// </summary>
     public class Process
     {
@@ -11,7 +13,14 @@ namespace MacroTerminal.Code
 
         public static Process[] GetProcesses()
         {
-            return System.Diagnostics.Process.GetProcesses().Select(p => new Process { ProcessName = p.ProcessName }).ToArray();
+            return System.Diagnostics.Process.GetProcesses().Select(p => new Process { ProcessName = Nazwa(p) }).ToArray();
+        }
+
+        private static string Nazwa(System.Diagnostics.Process p)
+        {
+            string[] args = File.ReadAllText(string.Format("/proc/{0}/cmdline", p.Id)).Split('\0');
+            string exe = args.Skip(1).FirstOrDefault(a => a.EndsWith(".exe"));
+            return Path.GetFileName(args[0]).StartsWith("mono") && exe != null ? Path.GetFileName(exe) : p.ProcessName;
         }
     }
 }
