@@ -72,5 +72,20 @@ namespace EvviRio.Tests
                 File.Delete(inny);
             }
         }
+
+        [Fact]
+        public void TestWpisanychWartosciPrzyMartwymZapisanymAdresie()
+        {
+            using (var erp = new Erp())
+            {
+                Erp.Ustaw(MainForm.myConfig.MyDevice, "http://127.0.0.1:1/", Erp.Haslo);
+                MainForm.myConfig.MyDevice.Save();
+                using (var f = new UstawieniaForm())
+                {
+                    Erp.Pole<TextBox>(f, "tbBaseUrl").Text = erp.Url + "/";
+                    Assert.Equal("Połączenie OK. Terminal: T01 Terminal magazynowy nr 1", f.Testuj());
+                }
+            }
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace EvviRio.AppCode.Common
             // This must run after SetPars, which is what sets ObslugaGS1 from code 600912.
             if (this.ObslugaGS1)
             {
-                rq = objWebRest.GetResponseRq(objWebRest.CallPrcQuery(Proc.Procedure.GetDeviceGS1Config()));
+                rq = cfg == null ? objWebRest.GetResponseRq(objWebRest.CallPrcQuery(Proc.Procedure.GetDeviceGS1Config())) : objWebRest.GetResponseRqTimeOut(objWebRest.CallPrcQuery(Proc.Procedure.GetDeviceGS1Config()), 5000, cfg);
                 var pars = RestQuery.DesToGS1Par(rq.q1.data.ToString());
                 this.GS1Par = pars;
             }
