@@ -218,7 +218,8 @@ namespace EvviRio.Forms
 
         /// <summary>
         /// Puts the lines that tryb names away on the scanned or typed location: target location
-        /// set and the put-away quantity ILS raised to the picked ILP.
+        /// set and the put-away quantity ILS raised to the picked ILP. The location passes the
+        /// document's rules for a scanned one first (VerifyLokalizacja, the header's warehouse).
         /// </summary>
         internal void Odloz(string kodLokalizacji, TrybUpdateLok tryb)
         {
@@ -226,6 +227,15 @@ namespace EvviRio.Forms
             if (lok == null || !lok.Any())
             {
                 Dialogs.ShowError(string.Format("Nie znaleziono lokalizacji {0}.", kodLokalizacji), "Błąd");
+                return;
+            }
+            EditData cel = new EditData { Lokalizacja = lok.First(), MagazynNaglowka = naglowek.MAG };
+            List<Weryfikacja> weryfikacja = new List<Weryfikacja> { ((DokumentReorganizacja)strategia).VerifyLokalizacja(cel) };
+            if (!weryfikacja.Error())
+                weryfikacja.Add(strategia.VerifyLokalizacjaMagazyn(cel));
+            if (weryfikacja.Error())
+            {
+                weryfikacja.DisplayError();
                 return;
             }
 

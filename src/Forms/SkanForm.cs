@@ -157,6 +157,7 @@ namespace EvviRio.Forms
             if (kodk.Error)
             {
                 Dialogs.ShowError(string.Format("Błąd sumy kontrolnej kodu {0}.", kod), "Błąd");
+                bZapisz.Focus();
                 return;
             }
             List<GS1> gs1 = MainForm.myConfig.MySession.MyMeritDeviceConfig.ObslugaGS1
@@ -169,7 +170,10 @@ namespace EvviRio.Forms
                 {
                     w.ShowDialog();
                     if (!w.OKwybrane)
+                    {
+                        bZapisz.Focus();
                         return;
+                    }
                     jakoGs1 = w.Gs1orSystem == GS1System.GS1;
                 }
             }
@@ -220,9 +224,11 @@ namespace EvviRio.Forms
                 case TypEank.Ilosc_przelicznikowa:
                     editData.KodPrzelicznikowy = kodk;
                     tbPaczka.Text = kodk.IL.ToString();
+                    UstawMaterial(Mat.getDataWs(kodk.IDMAT).First(), kod);
                     break;
                 case TypEank.Kod_dodatkowy_np_odbiorcy_dostawcy:
                     editData.KodDodatkowy = kodk;
+                    UstawMaterial(Mat.getDataWs(kodk.IDMAT).First(), kod);
                     break;
                 default:
                     // An identifier of the system, or a new one (TypIdentyfikacji Nowy).
@@ -254,12 +260,21 @@ namespace EvviRio.Forms
             }
         }
 
+        /// <summary>
+        /// The material of the line; an identifier of the system of another material is dropped,
+        /// with the date it brought.
+        /// </summary>
         private void UstawMaterial(Mat material, string kod)
         {
             if (material == null)
             {
                 Dialogs.ShowError(string.Format("Nie znaleziono materiału {0}.", kod), "Błąd");
                 return;
+            }
+            if (editData.KodK != null && editData.KodK.TypIdentyfikacji != TypEank.Nowy && editData.KodK.IDMAT != material.IDADD)
+            {
+                dtpTermin.Checked = dtpTermin.Checked && !editData.KodK.CzyPodayTW;
+                editData.KodK = null;
             }
             editData.Material = material;
             editData.przelicznik = material.WS2;
@@ -308,6 +323,7 @@ namespace EvviRio.Forms
             if (weryfikacja.Error())
             {
                 weryfikacja.DisplayError();
+                bZapisz.Focus();
                 return;
             }
             Weryfikacja wynik = strategia.RealizacjaPozycji(editData);
@@ -315,6 +331,7 @@ namespace EvviRio.Forms
             if (!wynik.Ok)
             {
                 new List<Weryfikacja> { wynik }.DisplayError();
+                bZapisz.Focus();
                 return;
             }
             naglowek.Pozycje = Eanp.getDataWs(naglowek.IDADD);

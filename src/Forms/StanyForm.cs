@@ -93,6 +93,8 @@ namespace EvviRio.Forms
             dataGrid1.SetPercentageColumnWidth<Stan>(new int[] { 22, 18, 22, 20, 18 }, string.Empty);
             dataGrid1.SelectFirstRow();
             PokazWiersz();
+            // The next scan goes to the text box again (the grid's cell editor would eat Enter).
+            textBox1.Focus();
             textBox1.SelectAll();
         }
 
@@ -145,6 +147,13 @@ namespace EvviRio.Forms
         private void dataGrid1_CurrentCellChanged(object sender, EventArgs e)
         {
             PokazWiersz();
+        }
+
+        private void dataGrid1_MouseUp(object sender, MouseEventArgs e)
+        {
+            // A tapped row opens the grid's cell editor; the reader's keys go to the text box.
+            textBox1.Focus();
+            textBox1.SelectAll();
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -252,6 +261,7 @@ namespace EvviRio.Forms
             this.dataGrid1.TabIndex = 1;
             this.dataGrid1.TableStyles.Add(this.dataGridTableStyle1);
             this.dataGrid1.CurrentCellChanged += new EventHandler(this.dataGrid1_CurrentCellChanged);
+            this.dataGrid1.MouseUp += new MouseEventHandler(this.dataGrid1_MouseUp);
             // 
             // detailPanel1
             // 

@@ -338,7 +338,9 @@ def get_kodk(code):
         return out(rows)
     new = {'TYP_EAN': 'B', 'KOD': '', 'IDMAT': '', 'IDADD': '', 'EAN': code, 'IL': 0, 'JM': '', 'OPI': '', 'AKT': '',
            'OPIS': '', 'TW': '', 'CZY_ETW': 0, 'J2': '', 'WS2': 0}
-    if re.fullmatch(r'[0-9]{8}|[0-9]{13}', code) and not ean_ok(code):
+    gs1 = re.match(r'(?:\]C1)?(?:00([0-9]{18})|01([0-9]{14}))', code)  # a GS1 code's SSCC (00) or GTIN (01)
+    digits = code if re.fullmatch(r'[0-9]{8}|[0-9]{13}', code) else gs1 and (gs1.group(1) or gs1.group(2))
+    if digits and not ean_ok(digits):
         new.update(EAN='ERR', KOD=code, OPIS='Błędna cyfra kontrolna kodu %s' % code)
     return out([new])
 

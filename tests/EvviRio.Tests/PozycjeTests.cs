@@ -82,7 +82,8 @@ namespace EvviRio.Tests
                 Assert.All(Naglowek(f).Pozycje, p => Assert.Equal("INW-01", p.LOKDO));
 
                 f.Odloz("BRAK-LOK", TrybUpdateLok.Wszystkie);
-                Assert.Equal("Nie znaleziono lokalizacji BRAK-LOK.", d.Komunikaty.Single());
+                f.Odloz("LC0101", TrybUpdateLok.Wszystkie);
+                Assert.Equal(new[] { "Nie znaleziono lokalizacji BRAK-LOK.", "Lokalizacja jest zablokowana. " }, d.Komunikaty);
                 Assert.All(Eanp.getDataWs(Naglowek(f).IDADD), p => Assert.Equal("INW-01", p.LOKDO));
             }
         }

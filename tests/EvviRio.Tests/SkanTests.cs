@@ -231,14 +231,32 @@ namespace EvviRio.Tests
                 Skanuj(f, "15901234123454");
                 Assert.Equal("10", Erp.Pole<TextBox>(f, "tbPaczka").Text);
                 // The reader ends the batch (AI 10) with a control key; its raw code is the separator.
-                Skanuj(f, "0105901234123457" + "10LOT1\u001c" + "17280131");
+                Skanuj(f, "0105901234123457" + "17280131" + "10LOT1\u001c" + "3712");
                 Wpisz(f, "5901234123457");
                 Zapisz(f, "2");
                 Assert.Empty(d.Komunikaty);
                 var p = Linie(f).Single(x => x.LP == 1);
                 Assert.Equal(20m, p.ILS);
                 Assert.NotEqual(string.Empty, p.GS1);
-                Assert.Equal(new[] { "01:05901234123457", "17:280131" }, Magazyn.AppCode.GS1.getDataWs(p.IDADD).Select(g => g.AI + ":" + g.Value));
+                Assert.Equal(new[] { "01:05901234123457", "17:280131", "10:LOT1", "37:12" }, Magazyn.AppCode.GS1.getDataWs(p.IDADD).Select(g => g.AI + ":" + g.Value));
+            }
+        }
+
+        [Fact]
+        public void MaterialPoIdentyfikatorzeInnegoMaterialuGoPomija()
+        {
+            using (new Erp())
+            using (var d = new Dialogi())
+            {
+                Erp.Zaloguj("ADMIN", "admin");
+                var f = Otworz(TypDokumentu.Przyjecie, "PZ/0001");
+                Wpisz(f, "LA0101", "P0001");
+                Zapisz(f, "0");
+                Wpisz(f, "5901234123457");
+                Zapisz(f, "3");
+                Assert.Single(d.Komunikaty);
+                var p = Linie(f).Single(x => x.T == "M001" && x.LOKZ == "A-01-01");
+                Assert.Equal(("", "0000/00/00", 3m), (p.SCEAN, p.TW, p.ILS));
             }
         }
 
@@ -250,7 +268,7 @@ namespace EvviRio.Tests
             {
                 Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.SpisLokalizacji, "SL/0001");
-                Wpisz(f, "5901234123458", "LA0101");
+                Wpisz(f, "5901234123458", "0105901234123458" + "17280131", "LA0101");
                 f.Klawisz(new KeyEventArgs(Keys.F9));
                 var drzewo = Erp.Pole<TreeView>(f, "tvInfo");
                 Assert.Equal(8, drzewo.Nodes.Count);
@@ -258,7 +276,8 @@ namespace EvviRio.Tests
                 Assert.Equal("Lokalizacja", drzewo.Nodes[2].Text);
                 Wpisz(f, "M001");
                 Assert.Equal("Lokalizacja: INW-01\nMateriał: M001 Mąka pszenna typ 450 1 kg\nIdentyfikator: \nPaleta: ", Erp.Pole<Label>(f, "lDane").Text);
-                Assert.Equal(new[] { "Błąd sumy kontrolnej kodu 5901234123458.", "Kodu LA0101 nie można skanować na tym dokumencie (Spis)." }, d.Komunikaty);
+                Assert.Equal(new[] { "Błąd sumy kontrolnej kodu 5901234123458.", "Błąd sumy kontrolnej kodu 010590123412345817280131.",
+                    "Kodu LA0101 nie można skanować na tym dokumencie (Spis)." }, d.Komunikaty);
             }
         }
 

@@ -381,14 +381,16 @@ namespace Magazyn.AppCode
             // long. For a "310n" entry and scanned "3103", aiKod is "3103".
             aiKod = dataEANCode.Substring(index-ai.loAI , ai.loAI );
             
-            // Variable-length fields end at the group separator. It is searched only within the
-            // first LengthOfData characters and is kept in the value, so index skips it as well.
-            // LengthOfData 20 and remaining "AB<GS>..." give pos 2 and a 3-character value.
+            // Variable-length fields end at the group separator or at the end of the code, and
+            // hold at most LengthOfData characters. The separator is not part of the value, but
+            // index skips it as well. LengthOfData 20 and remaining "AB<GS>..." give "AB" and
+            // index moved by 3.
             if (ai.FNC1)
             {
                 int pos = ret.IndexOf(GroutSeperator);
-                if (pos >= 0) lengthOfCode = pos + 1;
-                ret = dataEANCode.Substring(index, lengthOfCode);
+                if (pos >= 0) ret = ret.Substring(0, pos);
+                lengthOfCode = ret.Length;
+                if (index + lengthOfCode < dataEANCode.Length && dataEANCode[index + lengthOfCode] == GroutSeperator) lengthOfCode++;
             }
 
             index += lengthOfCode;
@@ -414,9 +416,9 @@ namespace Magazyn.AppCode
             var ret = new List<GS1>();
             foreach (ApplicationIdentifier key in gs1.Keys)
             {
-                // Only values whose length equals LengthOfData are kept. Truncated last fields and
-                // separator-ended values of other lengths are left out.
-                if (key.LengthOfData == gs1[key].Length)
+                // Fixed-length values are kept only when LengthOfData long (a truncated last field
+                // is left out); variable-length (FNC1) values up to LengthOfData.
+                if (key.FNC1 ? gs1[key].Length <= key.LengthOfData : key.LengthOfData == gs1[key].Length)
                 {
                     // AI takes the scanned identifier from key.Value, not the dictionary key, so a
                     // "310n" entry is reported as, for example, "3103".
