@@ -18,7 +18,9 @@ namespace EvviRio.Forms
     /// (Eann.GetTypDomplex): the lines in a grid, the selected one in a panel, the strategy's line
     /// buttons (new and edited lines through SkanForm), put-away of a plain reorganisation, and the
     /// pallet and GS1 data of the line on the "Dodatkowe" tab. The lines are reloaded after every
-    /// change.
+    /// change. A code scanned on this screen (a keyboard-wedge reader; not in the put-away panel)
+    /// opens the scan screen for a new line with that code taken: the way into picking, whose
+    /// line buttons are off.
     /// </summary>
     public class PozycjeForm : MyForm
     {
@@ -32,6 +34,9 @@ namespace EvviRio.Forms
         private bool ukryjZrealizowane;
 
         private int[] szerokosci;
+
+        private readonly Scanner scanner = new Scanner();
+        private string kodZeSkanera;
 
         private DetailPanel dpNaglowek;
         private TabControl tabControl1;
@@ -72,6 +77,13 @@ namespace EvviRio.Forms
             strategia = naglowek.GetTypDomplex();
             ukryjZrealizowane = MainForm.myConfig.MyDevice.HideCompetedLines;
             Text = string.Format("Pozycje {0}", naglowek.SYM);
+            // Fire raises both events: the code first, then the raw key codes GS1 needs.
+            scanner.ScannedFired += (s, e) => kodZeSkanera = (string)s;
+            scanner.ScannedFiredRaw += (s, e) =>
+            {
+                if (kodZeSkanera != string.Empty)
+                    Nowa(kodZeSkanera, (List<int>)s);
+            };
 
             dpNaglowek.SetLabels<Eann>(strategia.DetailEann, naglowek);
             UstawPrzycisk(bNowy, strategia.Przyciski.Pozycje.Nowy, true);
@@ -147,6 +159,22 @@ namespace EvviRio.Forms
             dataGrid1.SelectFirstRow();
             dataGrid1.RestoreCursor<Eanp>("IDADD");
             PokazPozycje();
+            DoCzytnika();
+        }
+
+        /// <summary>
+        /// The focus to a button, from which the reader's keys reach the form (KeyPreview); the
+        /// grid's cell editor, opened by a selected or tapped row, would eat Enter.
+        /// </summary>
+        private void DoCzytnika()
+        {
+            bZamknij.Focus();
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            DoCzytnika();
         }
 
         /// <summary>
@@ -173,11 +201,28 @@ namespace EvviRio.Forms
             PokazListe();
         }
 
-        internal void Nowa()
+        /// <summary>
+        /// The scan screen for a new line; a code scanned here is taken there first.
+        /// </summary>
+        internal void Nowa(string kod = null, List<int> znakiRaw = null)
         {
             using (var f = new SkanForm(strategia, null))
+            {
+                if (kod != null)
+                    f.Skanuj(kod, znakiRaw);
                 f.ShowDialog();
+            }
             WczytajPozycje();
+        }
+
+        /// <summary>
+        /// A key of the form (KeyPreview): outside the put-away panel it goes to the reader's
+        /// Scanner.
+        /// </summary>
+        internal void Klawisz(KeyEventArgs e)
+        {
+            if (!pnlOdloz.Visible)
+                scanner.SetString(e);
         }
 
         internal void Edytuj()
@@ -335,6 +380,11 @@ namespace EvviRio.Forms
             PokazPozycje();
         }
 
+        private void dataGrid1_MouseUp(object sender, MouseEventArgs e)
+        {
+            DoCzytnika();
+        }
+
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (tabControl1.SelectedTab == tabDodatkowe)
@@ -364,6 +414,11 @@ namespace EvviRio.Forms
         private void bOdlozOk_Click(object sender, EventArgs e)
         {
             Odloz(tbLokalizacja.Text, WybranyTryb());
+        }
+
+        private void PozycjeForm_KeyDown(object sender, KeyEventArgs e)
+        {
+            Klawisz(e);
         }
 
         private void tbLokalizacja_KeyDown(object sender, KeyEventArgs e)
@@ -482,6 +537,7 @@ namespace EvviRio.Forms
             this.dataGrid1.TabIndex = 0;
             this.dataGrid1.TableStyles.Add(this.dataGridTableStyle1);
             this.dataGrid1.CurrentCellChanged += new EventHandler(this.dataGrid1_CurrentCellChanged);
+            this.dataGrid1.MouseUp += new MouseEventHandler(this.dataGrid1_MouseUp);
             // 
             // dataGridTableStyle1
             // 
@@ -755,8 +811,10 @@ namespace EvviRio.Forms
             this.Controls.Add(this.bLokalizacje);
             this.Controls.Add(this.bGotowe);
             this.Controls.Add(this.bZamknij);
+            this.KeyPreview = true;
             this.Name = "PozycjeForm";
             this.Text = "Pozycje";
+            this.KeyDown += new KeyEventHandler(this.PozycjeForm_KeyDown);
             this.WindowState = FormWindowState.Maximized;
             this.tabControl1.ResumeLayout(false);
             this.tabPozycje.ResumeLayout(false);

@@ -149,7 +149,7 @@ namespace EvviRio.Forms
             Skanuj(kod, new List<int>());
         }
 
-        private void Skanuj(string kod, List<int> znakiRaw)
+        internal void Skanuj(string kod, List<int> znakiRaw)
         {
             if (kod == string.Empty)
                 return;

@@ -103,6 +103,30 @@ namespace EvviRio.Tests
             }
         }
 
+        [Fact]
+        public void SkanNaPozycjachOtwieraSkanowanieIRejestrujeKompletacje()
+        {
+            using (new Erp())
+            using (var f = Otworz(TypDokumentu.Kompletacja, "KOM/0001", false))
+            using (var d = new Dialogi())
+            {
+                d.Inne = o =>
+                {
+                    var s = (SkanForm)o;
+                    Erp.Pole<TextBox>(s, "tbKod").Text = "5901234123457";
+                    s.WpisanyKod();
+                    Erp.Pole<TextBox>(s, "tbIlosc").Text = "4";
+                    s.Zapisz();
+                    s.Close();
+                };
+                foreach (char c in "LA0101")
+                    f.Klawisz(new KeyEventArgs((Keys)c | (char.IsUpper(c) ? Keys.Shift : Keys.None)));
+                f.Klawisz(new KeyEventArgs(Keys.Enter));
+                Assert.Empty(d.Komunikaty);
+                Assert.Equal(new[] { 4m, 0m, 0m }, Naglowek(f).Pozycje.Select(p => p.ILS));
+            }
+        }
+
         private static PozycjeForm Otworz(TypDokumentu typ, string sym, bool ukryj)
         {
             Erp.Zaloguj("ADMIN", "admin");

@@ -97,6 +97,40 @@ namespace EvviRio.Tests
         }
 
         [Fact]
+        public void WydanieLiczyIloscJuzNaDokumencie()
+        {
+            using (new Erp())
+            using (var d = new Dialogi())
+            {
+                Erp.Zaloguj("ADMIN", "admin");
+                var f = Otworz(TypDokumentu.Wydanie, "WZ/0002");
+                Wpisz(f, "LA0101", "5901234123457");
+                Zapisz(f, "30");
+                Wpisz(f, "LA0101", "5901234123457");
+                Zapisz(f, "80");
+                Assert.StartsWith("Zbyt duża ilość.", d.Komunikaty.Single());
+                Assert.Equal(30m, Linie(f).Single().ILS);
+            }
+        }
+
+        [Fact]
+        public void KompletacjaBezIdentyfikatoraIBezIlosci()
+        {
+            using (new Erp())
+            using (var d = new Dialogi())
+            {
+                Erp.Zaloguj("ADMIN", "admin");
+                var f = Otworz(TypDokumentu.Kompletacja, "KOM/0001");
+                Wpisz(f, "LA0101", "5901234123464");
+                Zapisz(f, "1");
+                Wpisz(f, "5901234123457");
+                Zapisz(f, "");
+                Assert.StartsWith("Wymagana jest kontrola identyfikatora.", d.Komunikaty.Single());
+                Assert.Equal(new[] { 0m, 0m, 0m }, Linie(f).Select(x => x.ILS));
+            }
+        }
+
+        [Fact]
         public void KompletacjaIdentyfikatoraZZamowienia()
         {
             using (new Erp())

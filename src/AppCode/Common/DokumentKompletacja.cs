@@ -115,9 +115,9 @@ namespace EvviRio.AppCode.Common {
                     return result;
                 }
                 // This deferred query is evaluated only when identifier control is required.
-                var dokumentPozycje = kompletacjaPozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.ZLEAN == editData.Zlecenie);
+                var dokumentPozycje = kompletacjaPozycje.Where(x => x.SCEAN == editData.KodK?.EAN && x.ZLEAN == editData.Zlecenie);
                 if (editData.Material.CzyWymaganaKontrolaIdentyfikatora && !dokumentPozycje.Any()) {
-                    result.Message = "Brak materiału o identyfikatorze " + editData.KodK.EAN + " na zamówieniu.";
+                    result.Message = "Brak materiału o identyfikatorze " + editData.KodK?.EAN + " na zamówieniu.";
                     result.Ok = false;
                     return result;
                 }
@@ -127,8 +127,8 @@ namespace EvviRio.AppCode.Common {
             }
             /// <summary>
             /// Compares the requested quantity with stock fetched from the web service. The
-            /// quantity is always Ilosc_biez times Ilosc_paczka, both parsed with decimal.Parse,
-            /// which throws on empty or non-numeric text. When no stock row is found the check
+            /// quantity is always Ilosc_biez times Ilosc_paczka, both read as VerifyIlosc reads them
+            /// (ToDecimal: empty or non-numeric text is 0). When no stock row is found the check
             /// fails with "Brak stanu magazynowego!" instead of treating stock as zero.
             /// </summary>
             private Weryfikacja VerifyStanMag(EditData editData) {
@@ -147,7 +147,7 @@ namespace EvviRio.AppCode.Common {
                         // This is a deferred query over Pozycje, so each Any() or First() below
                         // reruns the filter and the sums. The filter fixes SCEAN, so the grouping
                         // yields at most one group.
-                        ksumilsum = this.NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD)
+                        ksumilsum = this.NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD)
                                 .GroupBy(p => p.SCEAN)
                                 .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (stan.Any()) {
@@ -158,18 +158,18 @@ namespace EvviRio.AppCode.Common {
                                 // 3 and a scan of 2 packs of 5 give 4+6 = 10 < 3+10 = 13, so the
                                 // scan is refused and 10 is shown as stock.
                                 if (stan.Sum(x => x.ILD) + ksumilsum.First().SumIl
-                                    < ksumilsum.First().SumIls + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                    < ksumilsum.First().SumIls + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + (stan.Sum(x => x.ILD) + ksumilsum.First().SumIl).ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + (stan.Sum(x => x.ILD) + ksumilsum.First().SumIl).ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
                                     return result;
                                 }
 
                             } else {
                                 // With no line yet for this identifier and location, the scan
                                 // alone must fit within total stock.
-                                if (stan.Sum(x => x.ILD) < decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                if (stan.Sum(x => x.ILD) < editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + stan.Sum(x => x.ILD).ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + stan.Sum(x => x.ILD).ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString();
                                     return result;
                                 }
                             }
@@ -195,15 +195,15 @@ namespace EvviRio.AppCode.Common {
                             if (ksumilsum.Any()) {
                                 // Unlike the identifier cases, SumIl is not added to stock here.
                                 if (stanWymaganyLocal.First().ILD
-                                    < ksumilsum.First().SumIls + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                    < ksumilsum.First().SumIls + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
                                     return result;
                                 }
                             } else {
-                                if (stanWymaganyLocal.First().ILD < decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                if (stanWymaganyLocal.First().ILD < editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString();
                                     return result;
                                 }
                             }
@@ -219,21 +219,21 @@ namespace EvviRio.AppCode.Common {
                         stan = Stan.getDataWs(editData.Material.KODK, editData.IdAddEann);
                         stanWymaganyLocal = stan.Where(x => x.ID_LOK == editData.Lokalizacja.IDADD && (x.TW == editData.Tw_biez || !editData.Material.CzyWymaganaKontrolaTerminuWaznosci));
                         ksumilsum = this.NaglowekDokumentu.Pozycje
-                            .Where(x => x.T == editData.Material.KTM && x.LOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
+                            .Where(x => x.T == editData.Material.KTM && x.IDLOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
                             .GroupBy(p => p.SCEAN)
                                 .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (stanWymaganyLocal.Any()) {
                             if (ksumilsum.Any()) {
                                 if (stanWymaganyLocal.First().ILD + ksumilsum.First().SumIl
-                                    < ksumilsum.First().SumIls + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                    < ksumilsum.First().SumIls + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + (stanWymaganyLocal.First().ILD + ksumilsum.First().SumIl).ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + (stanWymaganyLocal.First().ILD + ksumilsum.First().SumIl).ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
                                     return result;
                                 };
                             } else {
-                                if (stanWymaganyLocal.First().ILD < decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                if (stanWymaganyLocal.First().ILD < editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego materiału: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString();
                                     return result;
                                 }
                             }
@@ -249,20 +249,20 @@ namespace EvviRio.AppCode.Common {
                         stan = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann);
                         // Only the location filter applies; expiry is not checked for this type.
                         stanWymaganyLocal = stan.Where(x => x.ID_LOK == editData.Lokalizacja.IDADD);
-                        ksumilsum = this.NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD)
+                        ksumilsum = this.NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD)
                                 .GroupBy(p => p.SCEAN)
                                 .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (stanWymaganyLocal.Any()) {
                             if (ksumilsum.Any()) {
-                                if (stanWymaganyLocal.First().ILD + ksumilsum.First().SumIl < ksumilsum.First().SumIls + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                if (stanWymaganyLocal.First().ILD + ksumilsum.First().SumIl < ksumilsum.First().SumIls + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + (stanWymaganyLocal.First().ILD + ksumilsum.First().SumIl).ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + (stanWymaganyLocal.First().ILD + ksumilsum.First().SumIl).ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString() + "\nzrealizowano: " + ksumilsum.First().SumIls.ToString();
                                     return result;
                                 }
                             } else {
-                                if (stanWymaganyLocal.First().ILD < decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                if (stanWymaganyLocal.First().ILD < editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
-                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)).ToString();
+                                    result.Message = "Zbyt duża ilość." + "\nStan magazynowy dla wybranego identyfikatora: " + stanWymaganyLocal.First().ILD.ToString() + "\nw realizacji: " + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).ToString();
                                     return result;
                                 }
                             }
@@ -300,7 +300,7 @@ namespace EvviRio.AppCode.Common {
                                 // line being edited, with a new scan of 6 packs of 1: 8-5+6 = 9 ≤
                                 // 10, so it is accepted. The remaining quantity shown on refusal
                                 // would be 10-8+5 = 7.
-                                if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
                                     result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}, \nzrealizowano: {1},\npozostało: {2}",
                                         ksumilsum.First().SumIl, ksumilsum.First().SumIls - editData.Ilosc_przed_edycja, ksumilsum.First().SumIl - ksumilsum.First().SumIls + editData.Ilosc_przed_edycja);
@@ -334,7 +334,7 @@ namespace EvviRio.AppCode.Common {
                         ksumilsum = wydanieProdPozDostawy.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
-                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                 result.Ok = false;
                                 result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}, \nzrealizowano: {1},\npozostało: {2}",
                                     ksumilsum.First().SumIl, ksumilsum.First().SumIls - editData.Ilosc_przed_edycja, ksumilsum.First().SumIl - ksumilsum.First().SumIls + editData.Ilosc_przed_edycja);
@@ -353,7 +353,7 @@ namespace EvviRio.AppCode.Common {
                         ksumilsum = wydanieProdPozDostawy.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
-                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                 result.Ok = false;
                                 result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}, \nzrealizowano: {1},\npozostało: {2}",
                                     ksumilsum.First().SumIl, ksumilsum.First().SumIls- editData.Ilosc_przed_edycja, 
@@ -373,7 +373,7 @@ namespace EvviRio.AppCode.Common {
                         ksumilsum = wydanieProdPozDostawy.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
-                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                 result.Ok = false;
                                 result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}, \nzrealizowano: {1},\npozostało: {2}",
                                     ksumilsum.First().SumIl, ksumilsum.First().SumIls - editData.Ilosc_przed_edycja, ksumilsum.First().SumIl - ksumilsum.First().SumIls + editData.Ilosc_przed_edycja);
@@ -413,7 +413,7 @@ namespace EvviRio.AppCode.Common {
                             ksumilsum = wydanieProdPozDostawy.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
                                 .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                             if (ksumilsum.Any()) {
-                                if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                                if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                     result.Ok = false;
                                     result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}, \nzrealizowano: {1},\npozostało: {2}",
                                         ksumilsum.First().SumIl, ksumilsum.First().SumIls - editData.Ilosc_przed_edycja, ksumilsum.First().SumIl - ksumilsum.First().SumIls + editData.Ilosc_przed_edycja);
@@ -448,7 +448,7 @@ namespace EvviRio.AppCode.Common {
                         // example, rows of 5 and 7 in that warehouse allow up to 12.
                         qty = stan.Where(x => x.MAG == editData.Lokalizacja.MG).Sum(d => d.ILD);
 
-                        if ( qty < decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                        if ( qty < editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                             result.Ok = false;
                             result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}", qty);
                         }
@@ -459,7 +459,7 @@ namespace EvviRio.AppCode.Common {
                         ksumilsum = wydanieProdPozDostawy.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
-                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                 result.Ok = false;
                                 result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}, \nzrealizowano: {1},\npozostało: {2}",
                                     ksumilsum.First().SumIl, ksumilsum.First().SumIls - editData.Ilosc_przed_edycja,
@@ -479,7 +479,7 @@ namespace EvviRio.AppCode.Common {
                         ksumilsum = wydanieProdPozDostawy.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
-                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka)) {
+                            if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
                                 result.Ok = false;
                                 result.Message = string.Format("Zbyt duża ilość." + "\nMaksymalna ilość do realizacji: {0}, \nzrealizowano: {1},\npozostało: {2}",
                                     ksumilsum.First().SumIl, ksumilsum.First().SumIls - editData.Ilosc_przed_edycja,
@@ -507,10 +507,10 @@ namespace EvviRio.AppCode.Common {
             /// </summary>
             internal override Weryfikacja VerifyKontrolaIdenPoz(EditData editData) {
                 Weryfikacja result = new Weryfikacja();
-                var kompletacjaPozycje = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN);
+                var kompletacjaPozycje = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK?.EAN);
                 if (editData.Material.CzyWymaganaKontrolaIdentyfikatora && !kompletacjaPozycje.Any()) {
                     result.Ok = false;
-                    result.Message = string.Format("Wymagana jest kontrola identyfikatora. Brak pozycji na kompletacji z identyfikatorem: {0}", editData.KodK.EAN);
+                    result.Message = string.Format("Wymagana jest kontrola identyfikatora. Brak pozycji na kompletacji z identyfikatorem: {0}", editData.KodK?.EAN);
                 } else {
                     result.Ok = true;
                     result.Message = "Kontrola identyfikatora OK";
@@ -544,8 +544,8 @@ namespace EvviRio.AppCode.Common {
                                 // On pallet lines ILS is set to this scan's quantity, not added to
                                 // it, while ILS2 keeps adding up. For example, 2 packs of 6 make
                                 // ILS 12, whatever ILS was before.
-                                existingPoz.ILS = decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka);
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal();
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 // Once the hash is stamped, later scans with a different GS1 set
                                 // no longer match this line through the empty-GS1 rule.
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
@@ -575,8 +575,8 @@ namespace EvviRio.AppCode.Common {
                                 && x.ZLEAN == editData.Zlecenie && (x.GS1 == Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List) || x.GS1 == ""));
                             if (existingPos.Any()) {
                                 existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
-                                existingPoz.ILS = (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                 result = existingPoz.Save().Weryfikuj();
                                 break;
@@ -599,8 +599,8 @@ namespace EvviRio.AppCode.Common {
                                 && x.ZLEAN == editData.Zlecenie && (x.GS1 == Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List) || x.GS1 == ""));
                             if (existingPos.Any()) {
                                 existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
-                                existingPoz.ILS = (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                 result = existingPoz.Save().Weryfikuj();
                                 break;
@@ -624,8 +624,8 @@ namespace EvviRio.AppCode.Common {
                                 && (x.GS1 == Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List) || x.GS1 == ""));
                             if (existingPos.Any()) {
                                 existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
-                                existingPoz.ILS = (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                 result = existingPoz.Save().Weryfikuj();
                                 break;
@@ -653,8 +653,8 @@ namespace EvviRio.AppCode.Common {
                                 existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
                                 // Non-pallet lines add up. ILS 4 plus a scan of 3 packs of 2 gives
                                 // ILS 10.
-                                existingPoz.ILS = existingPoz.ILS + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = existingPoz.ILS + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                 result = existingPoz.Save().Weryfikuj();
                             } else {
@@ -668,8 +668,8 @@ namespace EvviRio.AppCode.Common {
                                 if (existingPos.Any()) {
                                     existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
                                     existingPoz.SCEAN = editData.KodK == null ? string.Empty : editData.KodK.EAN;
-                                    existingPoz.ILS = existingPoz.ILS + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                    existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                    existingPoz.ILS = existingPoz.ILS + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                    existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                     existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                     result = existingPoz.Save().Weryfikuj();
                                 } else {
@@ -688,8 +688,8 @@ namespace EvviRio.AppCode.Common {
                                    && (x.GS1 == Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List) || x.GS1 == ""));
                             if (existingPos.Any()) {
                                 existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
-                                existingPoz.ILS = existingPoz.ILS + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = existingPoz.ILS + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                 result = existingPoz.Save().Weryfikuj();
                             } else {
@@ -705,8 +705,8 @@ namespace EvviRio.AppCode.Common {
                                    && (x.GS1 == Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List) || x.GS1 == ""));
                             if (existingPos.Any()) {
                                 existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
-                                existingPoz.ILS = existingPoz.ILS + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = existingPoz.ILS + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                 result = existingPoz.Save().Weryfikuj();
                             } else {
@@ -722,8 +722,8 @@ namespace EvviRio.AppCode.Common {
                                    && (x.GS1 == Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List) || x.GS1 == ""));
                             if (existingPos.Any()) {
                                 existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
-                                existingPoz.ILS = existingPoz.ILS + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                existingPoz.ILS = existingPoz.ILS + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                 existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                 result=existingPoz.Save().Weryfikuj();
                             } else {
@@ -733,8 +733,8 @@ namespace EvviRio.AppCode.Common {
                                 if (existingPos.Any()) {
                                     existingPoz = existingPos.First(obslugaGS1, Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List));
                                     existingPoz.SCEAN = editData.KodK == null ? string.Empty : editData.KodK.EAN;
-                                    existingPoz.ILS = existingPoz.ILS + (decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka));
-                                    existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka)));
+                                    existingPoz.ILS = existingPoz.ILS + (editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal());
+                                    existingPoz.ILS2 = (existingPoz.ILS2 + (decimal.Parse(editData.Ilosc_biez2) * editData.Ilosc_paczka.ToDecimal()));
                                     existingPoz.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
                                     result = existingPoz.Save().Weryfikuj();
                                 } else {

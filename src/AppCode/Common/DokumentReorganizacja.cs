@@ -157,7 +157,7 @@ namespace EvviRio.AppCode.Common
                     ldl = iLD.Select(g => new bo<decimal>(g.Sum(x => x.ILD)));
                     // SCEAN is fixed by the filter, so lsl holds at most one element: the sums of
                     // IL and ILS over this identifier's lines at the source location.
-                    iLS = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD).GroupBy(p => p.SCEAN);
+                    iLS = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD).GroupBy(p => p.SCEAN);
                     lsl = iLS.Select(g => new bb<decimal, decimal>(g.Sum(x => x.IL), g.Sum(x=> x.ILS)));
                                         
                     // No stock row at the source location for this identifier (and expiry) is
@@ -200,7 +200,7 @@ namespace EvviRio.AppCode.Common
                     // Only the first stock row at the location is compared here. It is not summed
                     // and not filtered by expiry date.
                     iLD2 = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann).Where(x => x.ID_LOK == editData.Lokalizacja.IDADD);
-                    iLS = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD).GroupBy(p => p.SCEAN);
+                    iLS = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD).GroupBy(p => p.SCEAN);
                     lsl = iLS.Select(g => new bb<decimal, decimal>(g.Sum(x => x.IL), g.Sum(x => x.ILS)));
 
                     if (iLD2.Any())

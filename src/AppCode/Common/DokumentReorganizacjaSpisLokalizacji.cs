@@ -107,10 +107,10 @@ namespace EvviRio.AppCode.Common
                 case PelnyTypDokumentu.NiePal_Iden_Lokal:
                     {
                         List<Stan> stan = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann);
-                        // Lines are matched on SCEAN and on LOKZ against the location's IDADD.
+                        // Lines are matched on SCEAN and on their location id IDLOKZ.
                         // Every matched line has the same SCEAN, so grouping gives at most one
                         // group, and First() is the total for the identifier.
-                        var ilpx = from r in NaglowekDokumentu.Pozycje.Where(x => { return x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD; }) group r by r.SCEAN into g select new { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) };
+                        var ilpx = from r in NaglowekDokumentu.Pozycje.Where(x => { return x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD; }) group r by r.SCEAN into g select new { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) };
 
                         // A missing stock row is always a failure, whatever the entered quantity.
                         // Only the first returned row is compared.
@@ -153,7 +153,7 @@ namespace EvviRio.AppCode.Common
                     {
                         // Same check as the case above, including the location filter.
                         List<Stan> stan = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann);
-                        var ilpx = from r in NaglowekDokumentu.Pozycje.Where(x => { return x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD; }) group r by r.SCEAN into g select new { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) };
+                        var ilpx = from r in NaglowekDokumentu.Pozycje.Where(x => { return x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD; }) group r by r.SCEAN into g select new { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) };
 
                         if (stan.Any())
                         {

@@ -102,7 +102,7 @@ namespace EvviRio.AppCode.Common
                     stEnum = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann).Where(x => x.ID_LOK == editData.Lokalizacja.IDADD);
                     // Lines are grouped by SCEAN and only the first group is used, so the sums
                     // cover lines with this identifier at this location.
-                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD)
+                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD)
                     .GroupBy(p => p.SCEAN).Select(g =>
                         new SumaIlosci { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) });
                     if (stEnum.Any())
@@ -158,7 +158,7 @@ namespace EvviRio.AppCode.Common
                     // Stock is filtered by location and by the current expiry term Tw_biez, so
                     // stock under a different term at the same location does not count.
                     stEnum = Stan.getDataWs(editData.Material.KODK, editData.IdAddEann).Where(x => x.ID_LOK == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez);
-                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.T == editData.Material.KTM && x.LOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
+                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.T == editData.Material.KTM && x.IDLOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez)
                     .GroupBy(p => p.SCEAN).Select(g =>
                         new SumaIlosci { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) });
                     if (stEnum.Any())
@@ -199,7 +199,7 @@ namespace EvviRio.AppCode.Common
                     break;
                 case PelnyTypDokumentu.NiePal_Iden_BezLokal:
                     stEnum = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann).Where(x => x.ID_LOK == editData.Lokalizacja.IDADD);
-                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.LOKZ == editData.Lokalizacja.IDADD)
+                    eanpSum = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD)
                     .GroupBy(p => p.SCEAN).Select(g =>
                         new SumaIlosci { SumIl = g.Sum(x => x.IL), SumIls = g.Sum(x => x.ILS) });
                     if (stEnum.Any())
