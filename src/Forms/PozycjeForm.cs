@@ -272,6 +272,7 @@ namespace EvviRio.Forms
             if (lok == null || !lok.Any())
             {
                 Dialogs.ShowError(string.Format("Nie znaleziono lokalizacji {0}.", kodLokalizacji), "Błąd");
+                DoLokalizacji();
                 return;
             }
             EditData cel = new EditData { Lokalizacja = lok.First(), MagazynNaglowka = naglowek.MAG };
@@ -281,6 +282,7 @@ namespace EvviRio.Forms
             if (weryfikacja.Error())
             {
                 weryfikacja.DisplayError();
+                DoLokalizacji();
                 return;
             }
 
@@ -310,6 +312,15 @@ namespace EvviRio.Forms
             Logger.Log(TypLog.OperacjaPozycje, string.Format("Odłożono {0} poz. dokumentu {1} na {2} ({3})", pozycje.Count, naglowek.SYM, lok.First().KOD, tryb));
             pnlOdloz.Visible = false;
             WczytajPozycje();
+        }
+
+        /// <summary>
+        /// After a message the next location may come from the reader again, in place of the last.
+        /// </summary>
+        private void DoLokalizacji()
+        {
+            tbLokalizacja.Focus();
+            tbLokalizacja.SelectAll();
         }
 
         /// <summary>

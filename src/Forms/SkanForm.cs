@@ -262,7 +262,7 @@ namespace EvviRio.Forms
 
         /// <summary>
         /// The material of the line; an identifier of the system of another material is dropped,
-        /// with the date it brought.
+        /// with the date it brought, and a conversion code of another material with its pack size.
         /// </summary>
         private void UstawMaterial(Mat material, string kod)
         {
@@ -275,6 +275,11 @@ namespace EvviRio.Forms
             {
                 dtpTermin.Checked = dtpTermin.Checked && !editData.KodK.CzyPodayTW;
                 editData.KodK = null;
+            }
+            if (editData.KodPrzelicznikowy != null && editData.KodPrzelicznikowy.IDMAT != material.IDADD)
+            {
+                editData.KodPrzelicznikowy = null;
+                tbPaczka.Text = "1";
             }
             editData.Material = material;
             editData.przelicznik = material.WS2;

@@ -97,6 +97,23 @@ namespace EvviRio.Tests
             Assert.False(d.ShowUtfArrow());
         }
 
+        [Fact]
+        public void SprawdzeniePojedynczegoUruchomieniaPrzyKonczacychSieProcesach()
+        {
+            // Short processes start and end while the start's single-instance check lists them.
+            var petle = Enumerable.Range(0, 3).Select(i => System.Diagnostics.Process.Start("sh", "-c \"while :; do /bin/true; done\"")).ToList();
+            try
+            {
+                var koniec = System.DateTime.Now.AddSeconds(3);
+                while (System.DateTime.Now < koniec)
+                    Tools.CheckIsAlone();
+            }
+            finally
+            {
+                petle.ForEach(p => p.Kill());
+            }
+        }
+
         private static void SetPars(MeritDeviceConfig c, List<MeritDeviceConfigPar> pars)
         {
             typeof(MeritDeviceConfig).GetMethod("SetPars", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { pars });

@@ -277,10 +277,10 @@ namespace EvviRio.Tests
         }
 
         [Fact]
-        public void MaterialPoIdentyfikatorzeInnegoMaterialuGoPomija()
+        public void MaterialPomijaIdentyfikatorIKodPrzelicznikowyInnegoMaterialu()
         {
             using (new Erp())
-            using (var d = new Dialogi())
+            using (var d = Wybor("button2"))
             {
                 Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Przyjecie, "PZ/0001");
@@ -291,6 +291,12 @@ namespace EvviRio.Tests
                 Assert.Single(d.Komunikaty);
                 var p = Linie(f).Single(x => x.T == "M001" && x.LOKZ == "A-01-01");
                 Assert.Equal(("", "0000/00/00", 3m), (p.SCEAN, p.TW, p.ILS));
+
+                // The carton of 10 x M001, then M004: one M004.
+                Skanuj(f, "15901234123454");
+                Wpisz(f, "5901234123488");
+                Zapisz(f, "1");
+                Assert.Equal(1m, Linie(f).Single(x => x.T == "M004" && x.LOKZ == "A-01-01").ILS);
             }
         }
 
