@@ -55,7 +55,7 @@ INSERT INTO TERMINAL_PAR (ID_TERM, KOD, NAZ, OPIS) VALUES
  (1, '600905', 'Przycisk Zamknij', 'T'),
  (1, '600907', 'Wydanie ponad stan', 'N'),
  (1, '600908', 'Wydanie ponad zamówioną ilość', 'N'),
- (1, '600909', 'Wydanie ponad stan (kompletacja)', 'N'),
+ (1, '600909', 'Generowanie pozycji operacji wydania zamówienia', 'N'),
  (1, '600910', 'Podpowiadanie lokalizacji (T w ramach operacji, A zawsze)', 'T'),
  (1, '600911', 'Wybór zleceń', 'T'),
  (1, '600912', 'Obsługa GS1', 'T'),

@@ -67,7 +67,7 @@ namespace EvviRio.Tests
                 new MeritDeviceConfigPar { KOD = "NR", OPIS = "T09" },
                 new MeritDeviceConfigPar { KOD = "600901", OPIS = "T" },
                 new MeritDeviceConfigPar { KOD = "600903", OPIS = "t" },
-                new MeritDeviceConfigPar { KOD = "600909", OPIS = "T" },
+                new MeritDeviceConfigPar { KOD = "600907", OPIS = "T" },
                 new MeritDeviceConfigPar { KOD = "600910", OPIS = "A" },
                 new MeritDeviceConfigPar { KOD = "600950", OPIS = "abc" },
                 new MeritDeviceConfigPar { KOD = "VERSYS", OPIS = "6" },

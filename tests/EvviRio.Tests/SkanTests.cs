@@ -211,7 +211,7 @@ namespace EvviRio.Tests
         public void RozpakowanieZPalety()
         {
             using (new Erp())
-            using (var d = new Dialogi())
+            using (var d = Wybor("button2"))
             {
                 Erp.Zaloguj("ADMIN", "admin");
                 var f = Otworz(TypDokumentu.Rozpakowanie, "ROZ/0001");
@@ -220,6 +220,19 @@ namespace EvviRio.Tests
                 Assert.Empty(d.Komunikaty);
                 var p = Linie(f).Single(x => x.LP == 2);
                 Assert.Equal(("PAL00004", "M004", 6m, 6m), (p.PALEAN, p.T, p.ILP, p.ILS));
+
+                // The same material from the same pallet again updates the line, second unit too.
+                Wpisz(f, "LP0101", "PAL00004", "5901234123488");
+                Erp.Pole<TextBox>(f, "tbIlosc2").Text = "1";
+                Zapisz(f, "5");
+                p = Linie(f).Single(x => x.LP == 2);
+                Assert.Equal((5m, 5m, 1m), (p.ILP, p.ILS, p.IL2));
+
+                // 13 cartons of 6 are more than the 72 on the pallet.
+                Wpisz(f, "LP0101", "PAL00004", "15901234123485");
+                Zapisz(f, "13");
+                Assert.Equal("Brak towaru 5901234123488 na palecie PAL00004 lub pobrana ilość jest zbyt duża. ", d.Komunikaty.Single());
+                Assert.Equal(5m, Linie(f).Single(x => x.LP == 2).ILP);
             }
         }
 
@@ -297,6 +310,32 @@ namespace EvviRio.Tests
                 Wpisz(f, "5901234123488");
                 Zapisz(f, "1");
                 Assert.Equal(1m, Linie(f).Single(x => x.T == "M004" && x.LOKZ == "A-01-01").ILS);
+            }
+        }
+
+        [Fact]
+        public void PrzyjecieMaterialuBezIdentyfikatoraNieDopisujeDoInnegoMaterialu()
+        {
+            using (new Erp())
+            using (var d = new Dialogi())
+            {
+                Erp.Zaloguj("ADMIN", "admin");
+                // M001, M005 (it needs an identifier; none scanned) and M001 again at the same
+                // place: on a pallet document at a location with identifiers and at one without,
+                // and on a plain document.
+                foreach (var (sym, lok, kody) in new[] { ("PZ/0002", "P-01-02", new[] { "LP0102", "PAL00003" }),
+                    ("PZ/0002", "P-01-01", new[] { "LP0101", "PAL00003" }), ("PZ/0001", "A-01-01", new[] { "LA0101" }) })
+                {
+                    var f = Otworz(TypDokumentu.Przyjecie, sym);
+                    Wpisz(f, kody.Concat(new[] { "5901234123457" }).ToArray());
+                    Zapisz(f, "2");
+                    Wpisz(f, kody.Concat(new[] { "5901234123495" }).ToArray());
+                    Zapisz(f, "3");
+                    Wpisz(f, kody.Concat(new[] { "5901234123457" }).ToArray());
+                    Zapisz(f, "1");
+                    Assert.Equal(new[] { ("201", 3m), ("205", 3m) }, Linie(f).Where(x => x.LOKZ == lok).Select(x => (x.IDMAT, x.ILS)));
+                }
+                Assert.Empty(d.Komunikaty);
             }
         }
 

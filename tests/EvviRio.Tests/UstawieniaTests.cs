@@ -33,6 +33,15 @@ namespace EvviRio.Tests
         }
 
         [Fact]
+        public void PierwszyStartBezPlikuUstawien()
+        {
+            var d = new Device();
+            File.Delete(Path.Combine(d.GetPthAppl(), "momcfg.txt"));
+            d.Read();
+            Assert.Equal("<password>", d.HttpPass);
+        }
+
+        [Fact]
         public void TestZlymHaslemIBezSerwera()
         {
             using (var erp = new Erp())

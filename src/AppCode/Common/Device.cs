@@ -175,6 +175,8 @@ namespace EvviRio.AppCode.Common
                 {
                     mySerializer = new XmlSerializer(typeof(Device));
                     dev = (Device)mySerializer.Deserialize(WriteFileStream);
+                    // Only a password read from the file is encrypted; a default one is plain.
+                    dev.HttpPass = Tools.Decrypt(dev.HttpPass);
 
                     // Zamknij czytajacy plik
                     WriteFileStream.Close();
@@ -188,7 +190,6 @@ namespace EvviRio.AppCode.Common
             }
 
             dev.BaseUrl = dev.BaseUrl.Trim();
-            dev.HttpPass = Tools.Decrypt(dev.HttpPass);
 
             // Address, password, login, ServiceType and HideCompetedLines are copied into this
             // object. DeviceId stays as read from the hardware.

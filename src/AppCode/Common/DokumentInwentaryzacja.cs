@@ -125,6 +125,7 @@ namespace EvviRio.AppCode.Common
                             weryfikacjaInv.Ok = true;
                             weryfikacjaInv.Message = "Identyfikator OK";
                         }
+                        weryfikacja.Add(weryfikacjaInv);
                     }
                 }
             }

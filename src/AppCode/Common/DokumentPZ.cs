@@ -251,9 +251,11 @@ namespace EvviRio.AppCode.Common
         
           if (editData.trybEdycjiPoz == TrybEdycjiPozycji.PozycjaNieedytowana)
           {
-            // A line matches when it has the scanned identifier's EAN, or an empty SCEAN when no
-            // identifier was scanned. A line with an empty GS1 matches any scanned GS1 hash.
+            // A line matches when it is of the scanned material (IDMAT: on a pallet document T and
+            // EAN hold the pallet's code) and has the scanned identifier's EAN, or an empty SCEAN
+            // when no identifier was scanned. A line with an empty GS1 matches any scanned GS1 hash.
             var pozycja = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == (editData.KodK != null ? editData.KodK.EAN : string.Empty) 
+                                                            && x.IDMAT == editData.Material.IDADD
                                                             && x.IDLOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez
                                                             && (x.PAL == editData.Paleta.KODK || x.PALEAN == editData.Paleta.KODK)
                                                             && x.ZLEAN == editData.Zlecenie
@@ -314,6 +316,7 @@ namespace EvviRio.AppCode.Common
           if (editData.trybEdycjiPoz == TrybEdycjiPozycji.PozycjaNieedytowana)
           {
             var pozycja = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == (editData.KodK != null ? editData.KodK.EAN : string.Empty)
+                                                            && x.IDMAT == editData.Material.IDADD
                                                             && x.IDLOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez
                                                             && (x.PAL == editData.Paleta.KODK || x.PALEAN == editData.Paleta.KODK)
                                                             && x.ZLEAN == editData.Zlecenie
@@ -525,7 +528,9 @@ namespace EvviRio.AppCode.Common
                                                             && x.IDLOKZ == editData.Lokalizacja.IDADD && x.TW == editData.Tw_biez
                                                             && x.ZLEAN == editData.Zlecenie
                                                             && (x.GS1 == GS1Scanner.GetHash(editData.GS1List) || x.GS1 == ""));
-            if (pozycja != null && pozycja.Any()) //if poistion with given filters already exist in document then exchange values
+            // As in NiePal_Iden_Lokal, lines are merged on this first query only when an identifier
+            // was scanned.
+            if (editData.KodK != null && pozycja != null && pozycja.Any()) //if poistion with given filters already exist in document then exchange values
             {
               var poz = pozycja.First(obslugaGs1, GS1Scanner.GetHash(editData.GS1List));
               poz.ILS += decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka);

@@ -738,9 +738,9 @@ namespace EvviRio.AppCode.Common
                 List<Eanp> list = new List<Eanp>();
 
                 if (edt.KodK != null)
-                    list = poz.Where(d => d.SCEAN == edt.KodK.EAN && edt.Lokalizacja.IDADD == edt.Lokalizacja.IDADD).ToList();
+                    list = poz.Where(d => d.SCEAN == edt.KodK.EAN && d.IDLOKZ == edt.Lokalizacja.IDADD).ToList();
                 else
-                    list = poz.Where(d => d.IDMAT == edt.Material.IDADD && edt.Lokalizacja.IDADD == edt.Lokalizacja.IDADD).ToList();
+                    list = poz.Where(d => d.IDMAT == edt.Material.IDADD && d.IDLOKZ == edt.Lokalizacja.IDADD).ToList();
 
 
                 if (list.Any())

@@ -81,7 +81,8 @@ namespace EvviRio.AppCode.Common
                 // Quantity in base units is the entered count times the pack size, for example 3
                 // packs of 12 gives 36. decimal.Parse throws on an empty or non-numeric field.
                 r.ILP = decimal.Parse(editData.Ilosc_biez) * decimal.Parse(editData.Ilosc_paczka);
-                r.ILS = decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka);
+                // The second unit goes to IL2, as AddEanp records it for a new line.
+                r.IL2 = decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka);
                 r.ILS = r.ILP;
 
                 r.GS1 = Magazyn.AppCode.GS1Scanner.GetHash(editData.GS1List);
@@ -115,9 +116,10 @@ namespace EvviRio.AppCode.Common
                     ret.Message = "Brak zawartości palety.";
                     return ret;
                 }
+                // The pallet must hold the quantity in base units: packs times pack size.
                 var c = editData.Paleta.Pozycje != null ? 
                     editData.Paleta.Pozycje.Where(ra => ra.IDMAT == editData.Material.IDADD && 
-                        ra.IL >= editData.Ilosc_biez.ToDecimal()).Any() : true;
+                        ra.IL >= editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()).Any() : true;
                 if(!c)
                 {
                     ret.Ok = false;

@@ -695,7 +695,7 @@ namespace EvviRio.AppCode.Common
             // missing.
             if (poz != null && poz.Any() && edt.Material != null && edt.Lokalizacja != null)
             {
-                var enumIl = poz.Where(d => d.IDMAT == edt.Material.IDADD && edt.Lokalizacja.IDADD == edt.Lokalizacja.IDADD);
+                var enumIl = poz.Where(d => d.IDMAT == edt.Material.IDADD && d.IDLOKZ == edt.Lokalizacja.IDADD);
                 if (enumIl.Any())
                 {
                     var sumIls = enumIl.Sum(d => d.ILS);

@@ -103,7 +103,7 @@ namespace EvviRio.AppCode.Common
             this.WyswietlaniePrzyciskuZamknij = pars.GetValueBool("600905", false);
             this.MozliwoscWydaniaPonadStan = pars.GetValueBool("600907", false);
             this.MozliwoscWydaniaPonadZamowionaIlosc = pars.GetValueBool("600908", false);
-            this.MozliwoscWydaniaPonadStan = pars.GetValueBool("600909", false);
+            this.GenerujPozycjeOperacjiWydaniaZamowienia = pars.GetValueBool("600909", false);
             this.PodpowiadanieLokalizacjiNaPrzyWydInw = pars.GetValueTrybPodpowiadaniaLokalizacji("600910", TrybPodpowiadaniaLokalizacji.NiePodpowiadaj);
             this.WyborZlecen = pars.GetValueBool("600911", false);
             this.NumberLenght = pars.GetValueInt("600950", 6);
