@@ -12,9 +12,9 @@ namespace EvviRio
             decimal rtv = 0;
             try
             {
-                // Commas become dots, so "12,50" reads as 12.50 when the current culture uses a
-                // dot separator.
-                rtv = Decimal.Parse(o.ToString().Replace(",", "."));
+                // Commas become dots and the dot is read as the separator in any culture, so
+                // "12,50" reads as 12.50.
+                rtv = Decimal.Parse(o.ToString().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -48,9 +48,9 @@ namespace EvviRio
             Color result = Color.White;
             try
             {
-                // Six hex digits leave the alpha byte at 0. On failure the colour stays white.
+                // Six hex digits give an opaque colour. On failure the colour stays white.
                 int r = Int32.Parse(s.Replace("#", ""), System.Globalization.NumberStyles.HexNumber);
-                result = Color.FromArgb(r);
+                result = Color.FromArgb(255, Color.FromArgb(r));
             }
             catch { }
             return result;

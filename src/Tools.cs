@@ -414,6 +414,7 @@ namespace EvviRio
             if (key != null)
             {
                 key.SetValue("TurnOffAutoDeploy", on ? 0 : 1, RegistryValueKind.DWord);
+                key.Close();
             }
         }
 
@@ -446,7 +447,7 @@ namespace EvviRio
         {
             string s = htmlColor;
             int c = int.Parse(s.Replace("#", ""), System.Globalization.NumberStyles.HexNumber);
-            Color k = Color.FromArgb(c);
+            Color k = Color.FromArgb(255, Color.FromArgb(c));
             return k;
         }
 
@@ -459,9 +460,8 @@ namespace EvviRio
 
                 XmlSerializer deserial = new XmlSerializer(typeof(List<GridConfig>));
                 FileStream fileStream = new FileStream(path + name + "_" + typ + ".xml", FileMode.Open);
-                TextReader Filestream = new StreamReader(fileStream);
-                cfg = (List<GridConfig>)deserial.Deserialize(Filestream);
-                Filestream.Close();
+                using (TextReader Filestream = new StreamReader(fileStream))
+                    cfg = (List<GridConfig>)deserial.Deserialize(Filestream);
             }
             catch
             {
@@ -598,6 +598,8 @@ namespace EvviRio
                 System.IO.StreamReader reader = new System.IO.StreamReader(stream, System.Text.Encoding.UTF8);
 
                 string sVer = reader.ReadToEnd();
+                reader.Close();
+                response.Close();
 
                 v.isConnection = true;
                 v.isOk = (sVer == cVer);
@@ -865,8 +867,8 @@ namespace EvviRio
         internal static void Collect()
         {
             // wait for finalizers to release locked files etc...
-            System.GC.WaitForPendingFinalizers();
             System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
 
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using EvviRio.AppCode.Common;
 using EvviRio.Forms;
@@ -250,6 +252,30 @@ namespace EvviRio.Tests
                     "Zbyt duża ilość.", "Zeskanuj kod kreskowy identyfikatora.", "Wymagane jest podanie terminu ważności.",
                     "Zeskanowana paleta jest już na pozycji dokumentu." }, d.Komunikaty.Select(k => k.Substring(0, k.IndexOf('.') + 1)));
                 Assert.Equal(new[] { 2, 1 }, new[] { Linie(pz).Count, Linie(pal).Count });
+            }
+        }
+
+        [Fact]
+        public void IloscZPrzecinkiemWKulturzeZPrzecinkiem()
+        {
+            using (new Erp())
+            using (var d = new Dialogi())
+            {
+                Erp.Zaloguj("ADMIN", "admin");
+                var f = Otworz(TypDokumentu.Przyjecie, "PZ/0001");
+                Wpisz(f, "LA0101", "5901234123457");
+                var kultura = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("pl-PL");
+                try
+                {
+                    Zapisz(f, "2,5");
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = kultura;
+                }
+                Assert.Empty(d.Komunikaty);
+                Assert.Equal(2.5m, Linie(f).Single(x => x.T == "M001").ILS);
             }
         }
 
