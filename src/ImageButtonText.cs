@@ -91,6 +91,7 @@ public class ImageButtonText : System.Windows.Forms.Control
             // exact colour is dropped, not just the background.
             imageAttr.SetColorKey(BackgroundImageColor(image), BackgroundImageColor(image)); ;
             g.DrawImage(image, rect, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
+            imageAttr.Dispose();
 
 
             // If reading Font throws, a bold 10 pt Tahoma is assigned so MeasureString and
@@ -149,8 +150,9 @@ public class ImageButtonText : System.Windows.Forms.Control
                     }
                     else
                     {
-                        Font txtFight = new Font("Tahoma", 12.0f, FontStyle.Bold);
-                        g.DrawString(txtWIW, txtFight, new SolidBrush(BackColor), 8, 5);
+                        using (Font txtFight = new Font("Tahoma", 12.0f, FontStyle.Bold))
+                        using (Brush txtBrush = new SolidBrush(BackColor))
+                            g.DrawString(txtWIW, txtFight, txtBrush, 8, 5);
                     }
 
                 }
@@ -166,7 +168,8 @@ public class ImageButtonText : System.Windows.Forms.Control
             // inside the client area.
             rect.Width -= 1;
             rect.Height -= 1;
-            g.DrawRectangle(new Pen(System.Drawing.Color.Gray), rect);
+            using (Pen pushedPen = new Pen(System.Drawing.Color.Gray))
+                g.DrawRectangle(pushedPen, rect);
         }
         else
         {
@@ -175,8 +178,10 @@ public class ImageButtonText : System.Windows.Forms.Control
             rect.Width -= 1;
             rect.Height -= 1;
             g.DrawRectangle(borderPen, rect);
+            borderPen.Dispose();
         }
         e.Graphics.DrawImage(m_bmpOffscreen, 0, 0); base.OnPaint(e);
+        forBrush.Dispose(); bgBrush.Dispose(); g.Dispose(); m_bmpOffscreen.Dispose();
     }
 
     protected override void OnPaintBackground(System.Windows.Forms.PaintEventArgs e)
@@ -199,7 +204,7 @@ public class ImageButtonText : System.Windows.Forms.Control
     {
         // Copying into a Bitmap allows GetPixel on any Image type. Pixel (0,0) is taken as the
         // background colour.
-        Bitmap bmpTrans = new Bitmap(image);
-        return bmpTrans.GetPixel(0, 0);
+        using (Bitmap bmpTrans = new Bitmap(image))
+            return bmpTrans.GetPixel(0, 0);
     }
 }

@@ -28,6 +28,7 @@ namespace EvviRio
             mb.setIco(messageBoxIcon);
             mb.Center();
             mb.ShowDialog();
+            mb.Dispose();
             return mb.Result;
         }
 
@@ -47,6 +48,7 @@ namespace EvviRio
             Graphics graphics = Graphics.FromImage(bitmap);
            
             SizeF size = graphics.MeasureString(this.label1.Text, this.label1.Font);
+            graphics.Dispose(); bitmap.Dispose();
 
             // Line count is ceil(text width / label width), and each line takes text height + 2
             // px. For example, 700 px of text in a 335 px label gives 3 lines.

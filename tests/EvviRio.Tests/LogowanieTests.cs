@@ -29,6 +29,10 @@ namespace EvviRio.Tests
                 var kafelki = main.Controls.OfType<ImageButtonText>().Where(b => b.Name.StartsWith("kafelek")).ToDictionary(b => b.Text);
                 Assert.Equal(new[] { "Przyjęcie", "Wydanie", "Kompletacja", "Stany" }, kafelki.Values.Where(b => b.Enabled).Select(b => b.Text));
                 Assert.Equal("[1/3]", kafelki["Przyjęcie"].Tag);
+
+                // A tile's paint releases the bitmap it drew offscreen.
+                kafelki["Przyjęcie"].Refresh();
+                Assert.Throws<System.ArgumentException>(() => Erp.Pole<System.Drawing.Bitmap>(kafelki["Przyjęcie"], "m_bmpOffscreen").Width);
             }
         }
 

@@ -53,11 +53,15 @@ namespace EvviRio.Tests
                     // ADMIN's STANY definitions from def_info.
                     Assert.Equal(new[] { "Kod: ", "M002", "Nazwa: ", "Jogurt naturalny 400 g", "Identyfikator: ", "D0001",
                         "Termin: ", "2027/06/30", "Lokalizacja: ", "B-01-01", "Magazyn: ", "MG01", "Ilość: ", "24", "JM: ", "szt" }, Szczegoly(f));
+                    var stare = Erp.Pole<DetailPanel>(f, "detailPanel1").Controls.OfType<Label>().ToList();
                     Erp.Pole<DataGrid>(f, "dataGrid1").CurrentRowIndex = 1;
                     Assert.Contains("A0001", Szczegoly(f));
+                    // The labels of the row shown before are disposed, not only taken off the panel.
+                    Assert.All(stare, l => Assert.True(l.IsDisposed));
 
                     f.Szukaj("NIEMA-TAKIEGO");
                     Assert.Equal(new[] { "Brak stanu dla kodu NIEMA-TAKIEGO." }, d.Komunikaty);
+                    Assert.True(d.Okna.Single().IsDisposed);
                     Assert.Empty(Wiersze(f));
                     Assert.Empty(Szczegoly(f));
                     Assert.Equal(string.Empty, Erp.Pole<Label>(f, "label3").Text);

@@ -36,14 +36,14 @@ namespace EvviRio.AppCode.Controls
             }
             else
             {
-                this.Controls.Clear();
+                this.Clear();
             }
             Tools.Collect();
         }
 
         private void SetEachLabel(EvviRio.AppCode.Controls.Code.FieldDef def)
         {
-            Controls.Clear();
+            Clear();
             int _h = 2; int x = 3;
             MaxWH mx = this.CountMaxLabelWidth(def);
             // The value column takes what is left of the panel after the widest label and a 25
@@ -83,7 +83,7 @@ namespace EvviRio.AppCode.Controls
         /// <summary>
         /// Greedy word wrap: a word that pushes the line to the label width or beyond starts a new
         /// row. "aaa bbb ccc" with room for two words gives 2 rows, and a single word wider than
-        /// the label still counts as 1.
+        /// the label counts as 2, as the label breaks it over two lines.
         /// </summary>
         private int CountRows(Label v)
         {
@@ -216,6 +216,11 @@ namespace EvviRio.AppCode.Controls
 
         internal void Clear()
         {
+            // The labels are the panel's own, each with its own font, so both are disposed.
+            foreach (Control c in this.Controls.Cast<Control>().ToList())
+            {
+                c.Dispose(); c.Font.Dispose();
+            }
             this.Controls.Clear();
         }
 

@@ -30,6 +30,7 @@ namespace EvviRio.AppCode.Controls.Code
             bool alignToRight)
         {
             // Any failure, such as a null property value, leaves the grid's own backBrush in use.
+            SolidBrush cellBrush = null;
             try
             {
                 Type dataItemType = Type.GetType(source.List[rowNum].GetType().FullName);
@@ -44,13 +45,13 @@ namespace EvviRio.AppCode.Controls.Code
                     var Color = colorColumn.Value.Where(d => d.Value == v);
                     if (Color.Any())
                     {
-                        backBrush = new SolidBrush(Color.First().Color);
+                        backBrush = cellBrush = new SolidBrush(Color.First().Color);
                     }
                     else
                     {
                         // The property exists but its value has no listed colour, so DefaultColor
                         // is used.
-                        backBrush = new SolidBrush(colorColumn.DefaultColor);
+                        backBrush = cellBrush = new SolidBrush(colorColumn.DefaultColor);
                     }
                 }
             }
@@ -58,6 +59,7 @@ namespace EvviRio.AppCode.Controls.Code
             {
             }
             base.Paint(g, bounds, source, rowNum, backBrush, foreBrush, alignToRight);
+            if (cellBrush != null) cellBrush.Dispose();
         }
 
 
