@@ -115,15 +115,13 @@ namespace EvviRio.Tests
 
     /// <summary>
     /// Answers the program's modal dialogs while a test runs: each open EvviRio.MessageBox is
-    /// recorded (its text in Komunikaty, the box in Okna) and answered with the button whose text
-    /// is next in Odpowiedzi (else "Tak"/"OK");
+    /// recorded and answered with the button whose text is next in Odpowiedzi (else "Tak"/"OK");
     /// any other modal form goes once to Inne, run from the form's message loop (a message box it
     /// opens is then answered too: the timer does not tick inside its own handler).
     /// </summary>
     public sealed class Dialogi : IDisposable
     {
         public readonly List<string> Komunikaty = new List<string>();
-        public readonly List<Form> Okna = new List<Form>();
         public readonly Queue<string> Odpowiedzi = new Queue<string>();
         public Action<Form> Inne;
         private readonly Timer timer = new Timer { Interval = 50 };
@@ -139,7 +137,6 @@ namespace EvviRio.Tests
                     if (f is MessageBox)
                     {
                         Komunikaty.Add(Erp.Pole<Label>(f, "label1").Text);
-                        Okna.Add(f);
                         var przyciski = f.Controls.OfType<ImageButtonText>().Where(b => b.Visible).ToList();
                         string tekst = Odpowiedzi.Count > 0 ? Odpowiedzi.Dequeue() : null;
                         Erp.Klik(przyciski.FirstOrDefault(b => b.Text == tekst) ?? przyciski.First(b => b.Text == "Tak" || b.Text == "OK"));

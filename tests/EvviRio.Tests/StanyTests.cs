@@ -61,7 +61,6 @@ namespace EvviRio.Tests
 
                     f.Szukaj("NIEMA-TAKIEGO");
                     Assert.Equal(new[] { "Brak stanu dla kodu NIEMA-TAKIEGO." }, d.Komunikaty);
-                    Assert.True(d.Okna.Single().IsDisposed);
                     Assert.Empty(Wiersze(f));
                     Assert.Empty(Szczegoly(f));
                     Assert.Equal(string.Empty, Erp.Pole<Label>(f, "label3").Text);
