@@ -122,7 +122,7 @@ namespace EvviRio.Models
 
         /// <summary>
         /// With pytanie false it deletes without asking. Returns an empty Ret if the user declines
-        /// and null on a server error.
+        /// and an "ERR" Ret with the server's message on a server error.
         /// </summary>
         public Ret Delete(bool pytanie)
         {
@@ -143,13 +143,14 @@ namespace EvviRio.Models
                 var wd = new WebRest();
                 var dr = wd.GetResponseRq(wd.CallPrcQuery(Procedure.CudEann(this, TypCUD.Kasowanie)));
                 if (dr.q1.satus == 1) Logger.Log(dr.q1.message);
-                ret = dr.q1.satus == 1 ? null : RestQuery.DesToListRet(dr.q1.data.ToString());
+                ret = dr.q1.satus == 1 ? new Ret { KOD = "ERR", OPIS = dr.q1.message } : RestQuery.DesToListRet(dr.q1.data.ToString());
             }
             return ret;
         }
 
         /// <summary>
-        /// Returns null on a server error; line saves are then skipped.
+        /// Returns an "ERR" Ret with the server's message on a server error; line saves are then
+        /// skipped.
         /// </summary>
         public Ret Save(bool zapisz_pozycje)
         {
@@ -157,10 +158,10 @@ namespace EvviRio.Models
             var wd = new WebRest();
             var dr = wd.GetResponseRq(wd.CallPrcQuery(Procedure.CudEann(this, TypCUD.Zapis)));
             if (dr.q1.satus == 1) Logger.Log(dr.q1.message);
-            ret = dr.q1.satus == 1 ? null : RestQuery.DesToListRet(dr.q1.data.ToString());
+            ret = dr.q1.satus == 1 ? new Ret { KOD = "ERR", OPIS = dr.q1.message } : RestQuery.DesToListRet(dr.q1.data.ToString());
 
 
-            if (zapisz_pozycje && ret != null)
+            if (zapisz_pozycje && dr.q1.satus != 1 && ret != null)
             {
                 ret.Rets = new List<Ret>();
                 foreach (var p in Pozycje)

@@ -134,14 +134,14 @@ namespace EvviRio.Models
     {
       Ret ret = new Ret();
       WebRest webRest = new WebRest();
-      // Returns null when the status is 1, with the message logged. Otherwise it returns the
-      // deserialized Ret tagged with TYP "P".
+      // Returns an "ERR" Ret with the message when the status is 1, with the message logged.
+      // Otherwise it returns the deserialized Ret. Either is tagged with TYP "P".
       Rq rqEanp = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.CudEanp(this, TypCUD.Zapis)));
       if (rqEanp.q1.satus == 1)
         Logger.Log(rqEanp.q1.message);
       if (rqEanp.q1.satus == 1)
       {
-        ret = null;
+        ret = new Ret { KOD = "ERR", OPIS = rqEanp.q1.message };
       }
       else
       {
@@ -171,7 +171,7 @@ namespace EvviRio.Models
         Rq rqEanq = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.CudEanp(this, TypCUD.Kasowanie)));
         if (rqEanq.q1.satus == 1)
           Logger.Log(rqEanq.q1.message);
-        // As in Save, a status of 1 gives null, and otherwise the result is tagged with TYP "P".
+        // A status of 1 gives null, and otherwise the result is tagged with TYP "P".
         if (rqEanq.q1.satus == 1)
         {
           ret = null;

@@ -71,7 +71,7 @@ namespace EvviRio.Models {
         data.ForEach(d => {
           d.TypIdentyfikacji = EnumExt.KodToTypEank(TypEank.Find, d.TYP_EAN);
           d.Error = d.EAN == "ERR";
-          d.CzyIdentyfikator = "BDAPZ".Contains(d.TYP_EAN);
+          d.CzyIdentyfikator = !string.IsNullOrEmpty(d.TYP_EAN) && "BDAPZ".Contains(d.TYP_EAN);
           // An EAN of "ERR" marks a failed check and is never an identifier, whatever TYP_EAN
           // says.
           d.CzyIdentyfikator = d.EAN != "ERR" ? d.CzyIdentyfikator : false;

@@ -55,9 +55,9 @@ namespace EvviRio.Models {
 
       if (data != null && data.Any())
         data.ForEach(d => {
-          // True when IDMOB is a substring of "DAPZ", so the single codes D, A, P or Z qualify. B
-          // does not count here, unlike in Kodk.
-          d.CzyWymaganyIdentyfikator = "DAPZ".Contains(d.IDMOB);
+          // True when IDMOB is a non-empty substring of "DAPZ", so the single codes D, A, P or Z
+          // qualify. B does not count here, unlike in Kodk.
+          d.CzyWymaganyIdentyfikator = !string.IsNullOrEmpty(d.IDMOB) && "DAPZ".Contains(d.IDMOB);
           d.CzyWymaganaKontrolaIdentyfikatora = d.GOMOB == "T";
           d.CzyWymaganaKontrolaTerminuWaznosci = d.CZY_TW == "T";
           d.TypIdentyfikacji = EnumExt.KodToTypEank(TypEank.Find, d.IDMOB);

@@ -287,6 +287,39 @@ namespace EvviRio.Tests
             }
         }
 
+        [Fact]
+        public void BladSerweraPrzyZapisieRozpoczeciuIUsuwaniuNaglowkaJestPokazany()
+        {
+            using (Zaloguj())
+            using (var d = new Dialogi())
+            using (var f = new DokumentyForm(TypDokumentu.Przyjecie))
+            {
+                f.Show();
+                var pz = new DokumentPZ(false);
+                using (var n = new NaglowekForm(new Eann(pz), pz))
+                {
+                    MainForm.myConfig.MyDevice.HttpPass = "zle";
+                    n.Zapisz();
+                    MainForm.myConfig.MyDevice.HttpPass = Erp.Haslo;
+                    Assert.NotEqual(DialogResult.OK, n.DialogResult);
+                }
+                foreach (Action akcja in new Action[] { f.Otworz, f.Usun })
+                {
+                    Wybierz(f, "PZ/0002");
+                    MainForm.myConfig.MyDevice.HttpPass = "zle";
+                    akcja();
+                    MainForm.myConfig.MyDevice.HttpPass = Erp.Haslo;
+                    f.Wczytaj();
+                }
+                Assert.Equal(new[]
+                {
+                    "401", "Czy rozpocząć edycję dokumentu PZ/0002?", "401",
+                    "Dokument PZ/0002 zostanie bezpowrotnie usunięty, czy kontynuować ?", "401",
+                }, d.Komunikaty.Select(k => k.Contains("(401)") ? "401" : k));
+                Assert.Equal(new[] { "PZ/0001 O", "PZ/0002 O", "PZ/0003 Z" }, Lista(f).Select(e => e.SYM + " " + e.STAN));
+            }
+        }
+
         /// <summary>
         /// A fresh stand-in with ADMIN logged in.
         /// </summary>

@@ -60,6 +60,19 @@ namespace EvviRio.Tests
         }
 
         [Fact]
+        public void PustaOdpowiedzSerweraNaOknieLogowania()
+        {
+            using (var pusty = new PustySerwer())
+            using (var d = new Dialogi())
+            {
+                Erp.Ustaw(MainForm.myConfig.MyDevice, pusty.Url + "/", Erp.Haslo);
+                using (var f = new LoginForm(true))
+                    Assert.Null(Erp.Pole<ComboBox>(f, "comboBox1").DataSource);
+                Assert.Equal(new[] { "Brak połączenia z serwerem. Sprawdź ustawienia." }, d.Komunikaty);
+            }
+        }
+
+        [Fact]
         public void UstawieniaTerminalaZKodowIDomyslne()
         {
             var pars = new List<MeritDeviceConfigPar>

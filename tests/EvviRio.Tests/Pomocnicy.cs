@@ -90,7 +90,7 @@ namespace EvviRio.Tests
             return d.FullName;
         }
 
-        private static int WolnyPort()
+        internal static int WolnyPort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -110,6 +110,31 @@ namespace EvviRio.Tests
             if (!serwer.HasExited) serwer.Kill();
             serwer.WaitForExit();
             File.Delete(baza);
+        }
+    }
+
+    /// <summary>
+    /// A server on a free loopback port that answers every request with an empty body.
+    /// </summary>
+    public sealed class PustySerwer : IDisposable
+    {
+        public readonly string Url = "http://127.0.0.1:" + Erp.WolnyPort();
+        private readonly HttpListener http = new HttpListener();
+
+        public PustySerwer()
+        {
+            http.Prefixes.Add(Url + "/");
+            http.Start();
+            new System.Threading.Thread(() =>
+            {
+                try { while (true) http.GetContext().Response.Close(); }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            http.Close();
         }
     }
 

@@ -254,6 +254,23 @@ namespace EvviRio.Tests
         }
 
         [Fact]
+        public void BladSerweraPrzyZapisiePozycjiJestPokazany()
+        {
+            using (new Erp())
+            using (var d = new Dialogi())
+            {
+                Erp.Zaloguj("ADMIN", "admin");
+                var f = Otworz(TypDokumentu.Przyjecie, "PZ/0001");
+                Wpisz(f, "LA0101", "5901234123457");
+                MainForm.myConfig.MyDevice.HttpPass = "zle";
+                Zapisz(f, "5");
+                MainForm.myConfig.MyDevice.HttpPass = Erp.Haslo;
+                Assert.Contains("(401)", d.Komunikaty.Single());
+                Assert.Equal(2, Eanp.getDataWs(Erp.Pole<Eann>(f, "naglowek").IDADD).Count);
+            }
+        }
+
+        [Fact]
         public void KodGS1ZapisanyZPozycja()
         {
             using (new Erp())

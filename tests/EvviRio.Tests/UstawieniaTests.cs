@@ -1,8 +1,12 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using EvviRio.AppCode.Common;
 using EvviRio.Forms;
+using EvviRio.Models;
 using Xunit;
 
 namespace EvviRio.Tests
@@ -43,6 +47,29 @@ namespace EvviRio.Tests
                 Erp.Pole<TextBox>(f, "tbBaseUrl").Text = "http://127.0.0.1:1";
                 Erp.Pole<TextBox>(f, "tbHttpPass").Text = Erp.Haslo;
                 Assert.StartsWith("Brak połączenia z serwerem: ", f.Testuj());
+                using (var pusty = new PustySerwer())
+                {
+                    Erp.Pole<TextBox>(f, "tbBaseUrl").Text = pusty.Url + "/";
+                    Assert.Equal("Brak połączenia z serwerem: Pusta odpowiedź serwera.", f.Testuj());
+                }
+            }
+        }
+
+        [Fact]
+        public void TestSerweraBezOdpowiedziKonczySiePoCzasie()
+        {
+            var cichy = new TcpListener(IPAddress.Loopback, 0);
+            cichy.Start();
+            try
+            {
+                Erp.Ustaw(MainForm.myConfig.MyDevice, "http://127.0.0.1:" + ((IPEndPoint)cichy.LocalEndpoint).Port + "/", Erp.Haslo);
+                var czas = Stopwatch.StartNew();
+                Assert.False(Test.TestServer().SerwerOk);
+                Assert.InRange(czas.Elapsed.TotalSeconds, 0, 30);
+            }
+            finally
+            {
+                cichy.Stop();
             }
         }
 

@@ -51,6 +51,7 @@ namespace EvviRio.AppCode.TransportLayer
             {
                 WebRequest myReq = WebRequest.Create(MainForm.myConfig.MyDevice.Url());
                 SetBasicAuthHeader(myReq, MainForm.myConfig.MyDevice.HttpUser, MainForm.myConfig.MyDevice.HttpPass);
+                myReq.Timeout = timeOut;
                 r.q1.satus = -99;
                 myReq.Method = "POST";
                 myReq.ContentType = "application/json;charset=utf-8";
@@ -69,8 +70,8 @@ namespace EvviRio.AppCode.TransportLayer
 
                         string result = sr.ReadToEnd();
                         // This replaces r, so the -99 set above does not survive a successful
-                        // parse.
-                        r = RestQuery.DesToRq(result);
+                        // parse. An empty body parses to null and is thrown, leaving r as it was.
+                        r = RestQuery.DesToRq(result) ?? throw new WebException("Pusta odpowiedź serwera.");
 
                         // A message in the reply counts as status 1; without one, the parsed
                         // status stands.
@@ -124,7 +125,7 @@ namespace EvviRio.AppCode.TransportLayer
                     {
 
                         string result = sr.ReadToEnd();
-                        r = RestQuery.DesToRq(result);
+                        r = RestQuery.DesToRq(result) ?? throw new WebException("Pusta odpowiedź serwera.");
 
                     }
                 }

@@ -84,8 +84,8 @@ namespace EvviRio
         }
 
         /// <summary>
-        /// Dta must be assigned first, since its default is DateTime.MaxValue. Any failure is
-        /// swallowed, and the confirmation appears only when _s is true.
+        /// Dta must be assigned first, since its default is DateTime.MaxValue. Any failure sets
+        /// isError, and the confirmation appears only when _s is true.
         /// </summary>
         public void SetDT(bool _s)
         {
@@ -117,7 +117,7 @@ namespace EvviRio
                 if ( _s)
                     MessageBox.Show(string.Format("Ustawiono datę i czas {0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), "Info");
             }
-            catch { }
+            catch { isError = true; }
         }
         public bool isError = false;
         public DateTime Dta = DateTime.MaxValue;
