@@ -89,7 +89,8 @@ public class ImageButtonText : System.Windows.Forms.Control
             ImageAttributes imageAttr = new ImageAttributes();
             // The colour of the image's top-left pixel becomes transparent. Every pixel of that
             // exact colour is dropped, not just the background.
-            imageAttr.SetColorKey(BackgroundImageColor(image), BackgroundImageColor(image)); ;
+            Color kluczKoloru = BackgroundImageColor(image);
+            imageAttr.SetColorKey(kluczKoloru, kluczKoloru);
             g.DrawImage(image, rect, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
             imageAttr.Dispose();
 
