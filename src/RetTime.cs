@@ -1,18 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
-
-namespace System.Runtime.CompilerServices
-{
-    /// <summary>
-    /// Declaring this attribute lets the compiler emit extension methods such as those in
-    /// WeryfikacjaExt when the referenced framework does not supply it.
-    /// </summary>
-    internal class ExtensionAttribute : System.Attribute
-    {
-    }
-}
 
 namespace EvviRio
 {
@@ -123,49 +109,4 @@ namespace EvviRio
         public DateTime Dta = DateTime.MaxValue;
        
     }
-
-    public class ScanBuff
-    {
-
-        /// <summary>
-        /// Keys arriving within 0.5 s of the previous one are appended by enum name, so Keys.D1
-        /// adds "D1". After a longer gap the buffer is cleared, and the key that arrived is not
-        /// kept.
-        /// </summary>
-        internal void SetVal(Keys txt)
-        {
-            
-                if ((DateTime.Now - Time).TotalSeconds < 0.5)
-                {
-                    Time = DateTime.Now;
-                    Tekst += txt.ToString();
-                }
-                else
-                {
-                    Time = DateTime.Now;
-                    Tekst = string.Empty;
-
-                }
-
-        }
-
-        public DateTime Time = DateTime.Now;
-        public string Tekst = string.Empty;
-    }
-}
-
-namespace EvviRio
-{
-    public class ColorColumn
-    {
-        public string Name { get; set; }
-        public System.Drawing.Color DefaultColor { get; set; }
-        public List<ValueColorColumn> Value { get; set; }
-    }
-    public class ValueColorColumn
-    {
-        public string Value { get; set; }
-        public System.Drawing.Color Color { get; set; }
-    }
-
 }
