@@ -54,7 +54,7 @@ namespace EvviRio
             this.bCancel.Size = new System.Drawing.Size(88, 53);
             this.bCancel.TabIndex = 12;
             this.bCancel.Text = "Nie";
-            this.bCancel.Click += new System.EventHandler(this.button3_Click_1);
+            this.bCancel.Click += new System.EventHandler(this.bCancel_Click);
             // 
             // bOK
             // 

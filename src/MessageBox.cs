@@ -130,7 +130,7 @@ namespace EvviRio
             }
         }
         #region Buttons
-        void button3_Click_1(object sender, System.EventArgs e)
+        void bCancel_Click(object sender, System.EventArgs e)
         {
             this.Result = DialogResult.No;
             this.Close();

@@ -3,9 +3,9 @@ namespace EvviRio.Data.DataLayer
     /// <summary>
     /// One summed stock value (ILD) of a group of stock rows.
     /// </summary>
-    public class bo<T>
+    public class SumaStanu<T>
     {
-        public bo(T ild)
+        public SumaStanu(T ild)
         {
             ILD = ild;
         }
@@ -16,9 +16,9 @@ namespace EvviRio.Data.DataLayer
     /// <summary>
     /// Sums of IL and ILS of a group of document lines.
     /// </summary>
-    public class bb<T1, T2>
+    public class SumaIlosci<T1, T2>
     {
-        public bb(T1 sumIl, T2 sumIls)
+        public SumaIlosci(T1 sumIl, T2 sumIls)
         {
             SumIl = sumIl;
             SumIls = sumIls;

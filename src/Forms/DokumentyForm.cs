@@ -58,7 +58,7 @@ namespace EvviRio.Forms
         }
 
         /// <summary>
-        /// The rules of a new header of the type. Unlike Eann.GetTypDomplex, which gives them the
+        /// The rules of a new header of the type. Unlike Eann.GetTypComplex, which gives them the
         /// kind (RODZ) of an existing header, they keep the type's own internal or external kind.
         /// </summary>
         private static DokumentComplex Strategia(TypDokumentu typDokumentu)
@@ -117,7 +117,7 @@ namespace EvviRio.Forms
         private void PokazNaglowek()
         {
             Eann naglowek = dataGrid1.GetCurrent<Eann>();
-            DokumentComplex d = naglowek == null ? dokument : naglowek.GetTypDomplex();
+            DokumentComplex d = naglowek == null ? dokument : naglowek.GetTypComplex();
             detailPanel1.SetLabels<Eann>(d.DetailEann, naglowek);
             UstawPrzycisk(bEdytuj, d.Przyciski.Naglowek.Edytuj, naglowek != null && naglowek.AllowEdit());
             UstawPrzycisk(bUsun, d.Przyciski.Naglowek.Usun, naglowek != null && naglowek.AllowDelete());
@@ -158,7 +158,7 @@ namespace EvviRio.Forms
         internal void Edytuj()
         {
             Eann naglowek = dataGrid1.GetCurrent<Eann>();
-            using (NaglowekForm f = new NaglowekForm(naglowek, naglowek.GetTypDomplex()))
+            using (NaglowekForm f = new NaglowekForm(naglowek, naglowek.GetTypComplex()))
             {
                 f.Pokaz();
             }

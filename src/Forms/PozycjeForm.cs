@@ -15,7 +15,7 @@ namespace EvviRio.Forms
 {
     /// <summary>
     /// The lines of one document of any type, worked through the document's strategy
-    /// (Eann.GetTypDomplex): the lines in a grid, the selected one in a panel, the strategy's line
+    /// (Eann.GetTypComplex): the lines in a grid, the selected one in a panel, the strategy's line
     /// buttons (new and edited lines through SkanForm), put-away of a plain reorganisation, and the
     /// pallet and GS1 data of the line on the "Dodatkowe" tab. The lines are reloaded after every
     /// change. A code scanned on this screen (a keyboard-wedge reader; not in the put-away panel)
@@ -74,7 +74,7 @@ namespace EvviRio.Forms
         {
             InitializeComponent();
             this.naglowek = naglowek;
-            strategia = naglowek.GetTypDomplex();
+            strategia = naglowek.GetTypComplex();
             ukryjZrealizowane = MainForm.myConfig.MyDevice.HideCompetedLines;
             Text = string.Format("Pozycje {0}", naglowek.SYM);
             // Fire raises both events: the code first, then the raw key codes GS1 needs.

@@ -33,7 +33,7 @@ namespace EvviRio.Forms
             this.textBox1.Text = txt1;
         }
 
-        private void button2_Click_1(object sender, EventArgs e)
+        private void button2_Click(object sender, EventArgs e)
         {
             this.accepted = true;
             this.Close();
@@ -100,7 +100,7 @@ namespace EvviRio.Forms
             this.button2.Size = new System.Drawing.Size(113, 53);
             this.button2.TabIndex = 12;
             this.button2.Text = "Zapisz";
-            this.button2.Click += new System.EventHandler(this.button2_Click_1);
+            this.button2.Click += new System.EventHandler(this.button2_Click);
             // 
             // label1
             // 

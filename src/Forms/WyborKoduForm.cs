@@ -42,13 +42,13 @@ namespace EvviRio.Forms
         private void SetBtnGs1(Kodk kodk)
         {
             button1.Text = "Kod GS1";
-            button2.Text = SetDsc(kodk);
+            button2.Text = GetDsc(kodk);
 
             button1.Image = Resources.sitemap;
             button2.Image = Resources.retweet;
         }
 
-        private string SetDsc(Kodk kodk)
+        private string GetDsc(Kodk kodk)
         {
             string text = "Błąd";
             switch (kodk.TypIdentyfikacji)

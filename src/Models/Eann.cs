@@ -143,7 +143,7 @@ namespace EvviRio.Models
                 var wd = new WebRest();
                 var dr = wd.GetResponseRq(wd.CallPrcQuery(Procedure.CudEann(this, TypCUD.Kasowanie)));
                 if (dr.q1.satus == 1) Logger.Log(dr.q1.message);
-                ret = dr.q1.satus == 1 ? new Ret { KOD = "ERR", OPIS = dr.q1.message } : RestQuery.DesToListRet(dr.q1.data.ToString());
+                ret = dr.q1.satus == 1 ? new Ret { KOD = "ERR", OPIS = dr.q1.message } : RestQuery.DesToRet(dr.q1.data.ToString());
             }
             return ret;
         }
@@ -158,7 +158,7 @@ namespace EvviRio.Models
             var wd = new WebRest();
             var dr = wd.GetResponseRq(wd.CallPrcQuery(Procedure.CudEann(this, TypCUD.Zapis)));
             if (dr.q1.satus == 1) Logger.Log(dr.q1.message);
-            ret = dr.q1.satus == 1 ? new Ret { KOD = "ERR", OPIS = dr.q1.message } : RestQuery.DesToListRet(dr.q1.data.ToString());
+            ret = dr.q1.satus == 1 ? new Ret { KOD = "ERR", OPIS = dr.q1.message } : RestQuery.DesToRet(dr.q1.data.ToString());
 
 
             if (zapisz_pozycje && dr.q1.satus != 1 && ret != null)
@@ -295,7 +295,7 @@ namespace EvviRio.Models
             return (this.STAN == "O" || this.STAN == "R");
         }
 
-        internal DokumentComplex GetTypDomplex()
+        internal DokumentComplex GetTypComplex()
         {
             switch (TypDokumentu)
             {

@@ -145,7 +145,7 @@ namespace EvviRio.Models
       }
       else
       {
-        ret = RestQuery.DesToListRet(rqEanp.q1.data.ToString());
+        ret = RestQuery.DesToRet(rqEanp.q1.data.ToString());
       }
       if (ret != null)
       {
@@ -178,7 +178,7 @@ namespace EvviRio.Models
         }
         else
         {
-          ret = RestQuery.DesToListRet(rqEanq.q1.data.ToString());
+          ret = RestQuery.DesToRet(rqEanq.q1.data.ToString());
         }
         if (ret != null)
         {

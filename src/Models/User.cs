@@ -43,7 +43,7 @@ namespace EvviRio.Models
     {
       WebRest webRest = new WebRest();
       Rq rqPrivilages = webRest.GetResponseRq(
-          webRest.CallPrcQuery(Procedure.GetOrivilage(IDADD)));
+          webRest.CallPrcQuery(Procedure.GetPrivilage(IDADD)));
       if (rqPrivilages.q1.satus == 1)
         Logger.Log(rqPrivilages.q1.message);
       // Rights and the default location are replaced only when data text is non-empty. Otherwise

@@ -108,7 +108,7 @@ namespace EvviRio.Tests
                     f.Nowy();
                     Eann z = Wybrany(f);
                     Assert.Equal(new[] { "K003", "ZS/0002", "ZP/0001", "Z" }, new[] { z.KODKH, z.SYMZAM, z.SYMZL, z.RODZ });
-                    Assert.Equal(RodzajDokumentu.Zewnetrzny, z.GetTypDomplex().RodzajDokumentu);
+                    Assert.Equal(RodzajDokumentu.Zewnetrzny, z.GetTypComplex().RodzajDokumentu);
 
                     d.Inne = o =>
                     {
@@ -118,7 +118,7 @@ namespace EvviRio.Tests
                     f.Nowy();
                     Eann w = Wybrany(f);
                     Assert.Equal(new[] { "Wewnętrzny", "", "", "W" }, new[] { w.KH, w.IDKH, w.IDZAM, w.RODZ });
-                    Assert.Equal(RodzajDokumentu.Wewnetrzny, w.GetTypDomplex().RodzajDokumentu);
+                    Assert.Equal(RodzajDokumentu.Wewnetrzny, w.GetTypComplex().RodzajDokumentu);
                 }
 
                 bool[] dostepne = null;
@@ -166,7 +166,7 @@ namespace EvviRio.Tests
                     Eann p = Wybrany(f);
                     Assert.True(p.paletowe);
                     Assert.Equal(new[] { "ZP", "MG02" }, new[] { p.RODZ, p.MAG });
-                    Assert.True(p.GetTypDomplex().CzyDokumentJestPaletowy);
+                    Assert.True(p.GetTypComplex().CzyDokumentJestPaletowy);
 
                     Wybierz(f, "PZ/0002");
                     d.Inne = o =>
@@ -215,7 +215,7 @@ namespace EvviRio.Tests
                     f.Nowy();
                     Assert.Equal(
                         new[] { TypReorganizacji.Zwykla, TypReorganizacji.LokalizacjaInwentaryzacyjna, TypReorganizacji.Rozpakowanie, TypReorganizacji.Zwykla },
-                        Lista(f).Select(e => ((DokumentReorganizacja)e.GetTypDomplex()).typReorganizacji).ToArray());
+                        Lista(f).Select(e => ((DokumentReorganizacja)e.GetTypComplex()).typReorganizacji).ToArray());
                 }
             }
         }

@@ -20,7 +20,7 @@ namespace EvviRio.Tests
         private static SkanForm Otworz(TypDokumentu typ, string sym, int lp = 0)
         {
             Eann naglowek = Eann.getDataWs(typ, false).First(n => n.SYM == sym);
-            var strategia = naglowek.GetTypDomplex();
+            var strategia = naglowek.GetTypComplex();
             naglowek.Pozycje = Eanp.getDataWs(naglowek.IDADD);
             strategia.NaglowekDokumentu = naglowek;
             return new SkanForm(strategia, lp == 0 ? null : naglowek.Pozycje.First(p => p.LP == lp));

@@ -77,8 +77,7 @@ namespace EvviRio.AppCode.Common
         {
             // Swaps the endpoint suffix in Url for the version file path:
             // ".../macrowebapi/procexec/batch-query" becomes ".../install/ver.txt".
-            string res = Url().Replace(EndpointSuffix(), "install/ver.txt");
-            return res;
+            return Url().Replace(EndpointSuffix(), "install/ver.txt");
         }
 
         // Unique device_id for generate address mac
@@ -88,7 +87,7 @@ namespace EvviRio.AppCode.Common
             int dataBufferSize = dataBuffer.Length;
             int bytesReturned = 0;
             // Asks the HAL for the device id in a 256-byte buffer. If the call returns false, the
-            // id comes from getTest instead.
+            // id comes from GetUniqueDeviceID instead.
             var result = KernelIoControl(IOCTL_HAL_GET_DEVICEID, IntPtr.Zero, 0, dataBuffer, dataBufferSize, ref bytesReturned);
             if (result)
             {
@@ -116,26 +115,26 @@ namespace EvviRio.AppCode.Common
                 return DeviceID.ToString();
             }
             else
-                return getTest();
+                return GetUniqueDeviceID();
         }
 
         /// <summary>
         /// Get unique device identifier as hex string.
         /// </summary>
-        private static string getTest()
+        private static string GetUniqueDeviceID()
         {
             // Hex of the fixed 20-byte array from libGetAdaptersInfo, so the result is always 40
             // characters.
-            string testStr = string.Empty;
-            byte[] mName;
-            libGetAdaptersInfo magnet = new libGetAdaptersInfo();
-            mName = magnet.GetDeviceID("EvviRio");
+            string deviceID = string.Empty;
+            byte[] devData;
+            libGetAdaptersInfo adaptersInfo = new libGetAdaptersInfo();
+            devData = adaptersInfo.GetDeviceID("EvviRio");
 
-            foreach (byte b in mName)
+            foreach (byte b in devData)
             {
-                testStr += string.Format("{0:X2}", b);
+                deviceID += string.Format("{0:X2}", b);
             }
-            return testStr;
+            return deviceID;
         }
 
         internal string GetPthAppl()
@@ -166,20 +165,20 @@ namespace EvviRio.AppCode.Common
             // Starts from constructor defaults, so a missing or unreadable file still yields a
             // filled Device.
             Device dev = new Device();
-            FileStream WriteFileStream;
+            FileStream ReadFileStream;
             System.Xml.Serialization.XmlSerializer mySerializer;
 
             try
             {
-                using (WriteFileStream = new FileStream(string.Format("{0}\\{1}", this.GetPthAppl(), CfgFileName), FileMode.Open, FileAccess.Read, FileShare.Read))
+                using (ReadFileStream = new FileStream(string.Format("{0}\\{1}", this.GetPthAppl(), CfgFileName), FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     mySerializer = new XmlSerializer(typeof(Device));
-                    dev = (Device)mySerializer.Deserialize(WriteFileStream);
+                    dev = (Device)mySerializer.Deserialize(ReadFileStream);
                     // Only a password read from the file is encrypted; a default one is plain.
                     dev.HttpPass = Tools.Decrypt(dev.HttpPass);
 
                     // Zamknij czytajacy plik
-                    WriteFileStream.Close();
+                    ReadFileStream.Close();
                 }
             }
             catch 
@@ -203,7 +202,6 @@ namespace EvviRio.AppCode.Common
             this.DispVersion = string.Format("{0}.{1}", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Major.ToString("00"), System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString("00"));
             DateTime buildDate = System.IO.File.GetCreationTime(System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.FullyQualifiedName);
             buildDate = buildDate.ToUniversalTime();
-            var zoneTime = buildDate.AddHours(2);
 
             // A fixed "000" is appended, e.g. "03.05.000".
             this.AssenblyVersion = string.Format("{0}.{1}", DispVersion, "000");

@@ -141,9 +141,9 @@ namespace EvviRio.AppCode.Common
             }
 
             IEnumerable<IGrouping<int, Stan>> iLD;
-            IEnumerable<bo<decimal>> ldl;
+            IEnumerable<SumaStanu<decimal>> ldl;
             IEnumerable<IGrouping<string, Eanp>> iLS;
-            IEnumerable<bb<decimal, decimal>> lsl;
+            IEnumerable<SumaIlosci<decimal, decimal>> lsl;
             IEnumerable<Stan> iLD2;
             // Only non-pallet types with an identifier are checked against stock. Every other type
             // returns Ok = true unchanged.
@@ -154,11 +154,11 @@ namespace EvviRio.AppCode.Common
                     // group when nothing matches. A Tw_biez of "0000/00/00" counts stock of every
                     // expiry date.
                     iLD = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann).Where(x => x.ID_LOK == editData.Lokalizacja.IDADD && (editData.Tw_biez == "0000/00/00" || x.TW == editData.Tw_biez)).GroupBy(p => 1);
-                    ldl = iLD.Select(g => new bo<decimal>(g.Sum(x => x.ILD)));
+                    ldl = iLD.Select(g => new SumaStanu<decimal>(g.Sum(x => x.ILD)));
                     // SCEAN is fixed by the filter, so lsl holds at most one element: the sums of
                     // IL and ILS over this identifier's lines at the source location.
                     iLS = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD).GroupBy(p => p.SCEAN);
-                    lsl = iLS.Select(g => new bb<decimal, decimal>(g.Sum(x => x.IL), g.Sum(x=> x.ILS)));
+                    lsl = iLS.Select(g => new SumaIlosci<decimal, decimal>(g.Sum(x => x.IL), g.Sum(x=> x.ILS)));
                                         
                     // No stock row at the source location for this identifier (and expiry) is
                     // always an error.
@@ -201,7 +201,7 @@ namespace EvviRio.AppCode.Common
                     // and not filtered by expiry date.
                     iLD2 = Stan.getDataWs(editData.KodK.EAN, editData.IdAddEann).Where(x => x.ID_LOK == editData.Lokalizacja.IDADD);
                     iLS = NaglowekDokumentu.Pozycje.Where(x => x.SCEAN == editData.KodK.EAN && x.IDLOKZ == editData.Lokalizacja.IDADD).GroupBy(p => p.SCEAN);
-                    lsl = iLS.Select(g => new bb<decimal, decimal>(g.Sum(x => x.IL), g.Sum(x => x.ILS)));
+                    lsl = iLS.Select(g => new SumaIlosci<decimal, decimal>(g.Sum(x => x.IL), g.Sum(x => x.ILS)));
 
                     if (iLD2.Any())
                     {

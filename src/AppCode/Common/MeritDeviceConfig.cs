@@ -242,7 +242,7 @@ namespace Magazyn.AppCode
             {
                 EvviRio.AppCode.Common.Logger.Log(rq.q1.message);
             }
-            retVal = rq.q1.satus == 1 ? null : EvviRio.AppCode.TransportLayer.RestQuery.DesToListRet(rq.q1.data.ToString());
+            retVal = rq.q1.satus == 1 ? null : EvviRio.AppCode.TransportLayer.RestQuery.DesToRet(rq.q1.data.ToString());
             if (retVal != null)
                 retVal.TYP = "P";
             return retVal;

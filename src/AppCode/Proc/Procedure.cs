@@ -24,7 +24,7 @@ namespace EvviRio.AppCode.Proc
 
         internal static string GetUser() { return Call("get_user"); }
 
-        internal static string GetOrivilage(string idUser) { return Call("get_privilage", idUser); }
+        internal static string GetPrivilage(string idUser) { return Call("get_privilage", idUser); }
 
         internal static string GetDeviceConfig() { return Call("get_device_config", MainForm.myConfig.MyDevice.DeviceId); }
 

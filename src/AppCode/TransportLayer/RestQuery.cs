@@ -93,7 +93,7 @@ namespace EvviRio.AppCode.TransportLayer
         }
 
 
-        internal static Ret DesToListRet(string json)
+        internal static Ret DesToRet(string json)
         {
             var ret = JsonConvert.DeserializeObject<Ret[]>(json).ToList<Ret>();
             // Only the first element is kept. An empty array gives null, and any further elements
