@@ -142,18 +142,18 @@ public class ImageButtonText : System.Windows.Forms.Control
                     int ofValP = this.bPushed ? 1 : 0;
                     if (circle)
                     {
-                        Font txtFight = new Font("Tahoma", 10.0f, FontStyle.Bold);
+                        Font txtFont = new Font("Tahoma", 10.0f, FontStyle.Bold);
 
-                        int widTxtWIW = System.Convert.ToInt16(g.MeasureString(txtWIW, txtFight).Width / 2);
-                        g.DrawString(txtWIW, txtFight, new SolidBrush(BackColor), 18 - widTxtWIW + ofValP, 9 + ofValP);
+                        int widTxtWIW = System.Convert.ToInt16(g.MeasureString(txtWIW, txtFont).Width / 2);
+                        g.DrawString(txtWIW, txtFont, new SolidBrush(BackColor), 18 - widTxtWIW + ofValP, 9 + ofValP);
 
                         g.DrawEllipse(new Pen(BackColor, 2), 5 + ofValP, 5 + ofValP, 25, 25);
                     }
                     else
                     {
-                        using (Font txtFight = new Font("Tahoma", 12.0f, FontStyle.Bold))
+                        using (Font txtFont = new Font("Tahoma", 12.0f, FontStyle.Bold))
                         using (Brush txtBrush = new SolidBrush(BackColor))
-                            g.DrawString(txtWIW, txtFight, txtBrush, 8, 5);
+                            g.DrawString(txtWIW, txtFont, txtBrush, 8, 5);
                     }
 
                 }

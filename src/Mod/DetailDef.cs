@@ -15,8 +15,8 @@ namespace EvviRio.Mod
         {           
             try
             {
-                var restQuery = new WebRest();
-                var rq = restQuery.GetResponseRq(restQuery.CallPrcQuery(GetDefPrc()));
+                var webRest = new WebRest();
+                var rq = webRest.GetResponseRq(webRest.CallPrcQuery(GetDefPrc()));
                 if (rq.q1.satus == 1)
                 {
                     Logger.Log(rq.q1.message);

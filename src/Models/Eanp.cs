@@ -96,10 +96,10 @@ namespace EvviRio.Models
       Rq rqEanp = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.GetEanp(eannIdAdd)));
       if (rqEanp.q1.satus == 1)
         Logger.Log(rqEanp.q1.message);
-      List<Eanp> lsDropMeritSimple = rqEanp.q1.satus != 1 ? RestQuery.DesToListEanp(rqEanp.q1.data.ToString()) : null;
-      if (lsDropMeritSimple != null)
-        lsDropMeritSimple.ForEach(d => { d.SHOW = true; d.GS1 = d.GS1 == null ? string.Empty : d.GS1; });
-      return lsDropMeritSimple;
+      List<Eanp> lsEanp = rqEanp.q1.satus != 1 ? RestQuery.DesToListEanp(rqEanp.q1.data.ToString()) : null;
+      if (lsEanp != null)
+        lsEanp.ForEach(d => { d.SHOW = true; d.GS1 = d.GS1 == null ? string.Empty : d.GS1; });
+      return lsEanp;
     }
 
 
@@ -168,17 +168,17 @@ namespace EvviRio.Models
       if ((displayAsk && Dialogs.Ask("Czy usunąć pozycję dokumentu?", "Uwaga") == Dialogs.DialogResult.Yes) || !displayAsk)
       {
         WebRest webRest = new WebRest();
-        Rq rqEanq = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.CudEanp(this, TypCUD.Kasowanie)));
-        if (rqEanq.q1.satus == 1)
-          Logger.Log(rqEanq.q1.message);
+        Rq rqEanp = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.CudEanp(this, TypCUD.Kasowanie)));
+        if (rqEanp.q1.satus == 1)
+          Logger.Log(rqEanp.q1.message);
         // A status of 1 gives null, and otherwise the result is tagged with TYP "P".
-        if (rqEanq.q1.satus == 1)
+        if (rqEanp.q1.satus == 1)
         {
           ret = null;
         }
         else
         {
-          ret = RestQuery.DesToRet(rqEanq.q1.data.ToString());
+          ret = RestQuery.DesToRet(rqEanp.q1.data.ToString());
         }
         if (ret != null)
         {

@@ -21,8 +21,8 @@ namespace EvviRio.Models
 
         internal static List<Paln> getDataWs(string wyszukaj, bool pobierajPozycje)
         {
-            var restQuery = new WebRest();
-            var rq = restQuery.GetResponseRq(restQuery.CallPrcQuery(Procedure.GetPal(wyszukaj)));
+            var webRest = new WebRest();
+            var rq = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.GetPal(wyszukaj)));
             if (rq.q1.satus == 1)
             {
                 Logger.Log(rq.q1.message);

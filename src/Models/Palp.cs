@@ -45,16 +45,16 @@ namespace EvviRio.Models
         /// </summary>
         internal static List<Palp> getDataWs(string IdNagPal)
         {
-            AppCode.TransportLayer.WebRest dostawy = new AppCode.TransportLayer.WebRest();
-            AppCode.TransportLayer.Rq json = dostawy.GetResponseRq(dostawy.CallPrcQuery(AppCode.Proc.Procedure.GetPalp(IdNagPal)));
+            AppCode.TransportLayer.WebRest webRest = new AppCode.TransportLayer.WebRest();
+            AppCode.TransportLayer.Rq rq = webRest.GetResponseRq(webRest.CallPrcQuery(AppCode.Proc.Procedure.GetPalp(IdNagPal)));
 
-            if (json.q1.satus == 1)
+            if (rq.q1.satus == 1)
             {
                 // The error text is logged here because the caller only receives null.
-                AppCode.Common.Logger.Log(json.q1.message);
+                AppCode.Common.Logger.Log(rq.q1.message);
             }
             // Any satus other than 1 is treated as success and q1.data is deserialized.
-            return json.q1.satus == 1 ? null : AppCode.TransportLayer.RestQuery.DesToListPalp(json.q1.data.ToString());
+            return rq.q1.satus == 1 ? null : AppCode.TransportLayer.RestQuery.DesToListPalp(rq.q1.data.ToString());
         }
     }
 }

@@ -11,9 +11,9 @@ namespace EvviRio.Models
 
         internal static Test TestServer()
         {
-            var restQuery = new WebRest();
+            var webRest = new WebRest();
             const string prc = "select * from FIRMA where 1=2";
-            var rq = restQuery.GetResponseRqTimeOut(restQuery.CallPrcQuery(prc), 5000);
+            var rq = webRest.GetResponseRqTimeOut(webRest.CallPrcQuery(prc), 5000);
 
             var test = new Test
                            {
@@ -26,9 +26,9 @@ namespace EvviRio.Models
 
         internal static Test TestServer(Cfg cfg)
         {
-            var restQuery = new WebRest();
+            var webRest = new WebRest();
             const string prc = "select * from FIRMA where 1=2";
-            var rq = restQuery.GetResponseRqTimeOut(restQuery.CallPrcQuery(prc), 5000, cfg);  
+            var rq = webRest.GetResponseRqTimeOut(webRest.CallPrcQuery(prc), 5000, cfg);  
             
             var test = new Test
                            {

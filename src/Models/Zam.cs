@@ -23,7 +23,7 @@ namespace EvviRio.Models
         string idKh;
         string pal;
         string skr;
-        int ilOper;
+        int underscoreValue;
 
         public string KOD { get => kod; set => kod = value; }
         public string IDADD { get => idAdd; set => idAdd = value; }
@@ -38,9 +38,9 @@ namespace EvviRio.Models
         public string PAL { get => pal; set => pal = value; }
         public string SKR { get => skr; set => skr = value; }
         /// <summary>
-        /// The property named _ is backed by the ilOper field.
+        /// The property named _ is backed by the underscoreValue field.
         /// </summary>
-        public int _ { get => ilOper; set => ilOper = value; }
+        public int _ { get => underscoreValue; set => underscoreValue = value; }
 
         /// <summary>
         /// Pobranie danych z Webservice

@@ -285,15 +285,15 @@ namespace EvviRio.AppCode.Common {
             private Weryfikacja VerifyIlNaPoz(EditData editData) {
                 Weryfikacja result = new Weryfikacja();
                 PelnyTypDokumentu fType = (PelnyTypDokumentu)editData.GetFullTypes(this.NaglowekDokumentu);
-                List<Eanp> wydanieProdPozDostawy;
+                List<Eanp> pozycjeDokumentu;
                 IEnumerable<SumaIlosci> ksumilsum;
-                bool ilosc;
+                bool czyMaterialNaPozycjach;
                 // Every call fetches the lines from the web service again.
-                wydanieProdPozDostawy = Eanp.getDataWs(this.NaglowekDokumentu.IDADD);
+                pozycjeDokumentu = Eanp.getDataWs(this.NaglowekDokumentu.IDADD);
                 switch (fType) {
                     case PelnyTypDokumentu.NiePal_Iden_Lokal:
                         if (editData.Material.CzyWymaganaKontrolaIdentyfikatora) { 
-                            ksumilsum = wydanieProdPozDostawy.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
+                            ksumilsum = pozycjeDokumentu.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
                                 .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                             if (ksumilsum.Any()) {
                                 // For example, SumIl 10 and SumIls 8, of which 5 belong to the
@@ -318,8 +318,8 @@ namespace EvviRio.AppCode.Common {
                         } else {
                             // Material without identifier control passes whenever any order line
                             // has the same IDMAT, and no quantity limit applies on this path.
-                            ilosc = wydanieProdPozDostawy.Where(x => x.IDMAT == editData.KodK.IDMAT).Any();
-                            if (ilosc) {
+                            czyMaterialNaPozycjach = pozycjeDokumentu.Where(x => x.IDMAT == editData.KodK.IDMAT).Any();
+                            if (czyMaterialNaPozycjach) {
                                     result.Ok = true;
                                     result.Message = "Inny indentyfikator ale towar jest zgodny.";
                                     return result;
@@ -331,7 +331,7 @@ namespace EvviRio.AppCode.Common {
                         }
                         
                     case PelnyTypDokumentu.NiePal_BezIden_Lokal:
-                        ksumilsum = wydanieProdPozDostawy.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
+                        ksumilsum = pozycjeDokumentu.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
                             if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
@@ -350,7 +350,7 @@ namespace EvviRio.AppCode.Common {
                             return result;
                         }
                     case PelnyTypDokumentu.NiePal_BezIden_BezLokal:
-                        ksumilsum = wydanieProdPozDostawy.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
+                        ksumilsum = pozycjeDokumentu.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
                             if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
@@ -370,7 +370,7 @@ namespace EvviRio.AppCode.Common {
                             return result;
                         }
                     case PelnyTypDokumentu.NiePal_Iden_BezLokal:
-                        ksumilsum = wydanieProdPozDostawy.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
+                        ksumilsum = pozycjeDokumentu.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
                             if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
@@ -402,15 +402,15 @@ namespace EvviRio.AppCode.Common {
                     Message = ""
                 };
                 PelnyTypDokumentu fType = (PelnyTypDokumentu)editData.GetFullTypes(this.NaglowekDokumentu);
-                List<Eanp> wydanieProdPozDostawy;
+                List<Eanp> pozycjeDokumentu;
                 IEnumerable<SumaIlosci> ksumilsum;
-                bool ilosc;
+                bool czyMaterialNaPozycjach;
                 decimal qty;
-                wydanieProdPozDostawy = Eanp.getDataWs(this.NaglowekDokumentu.IDADD);
+                pozycjeDokumentu = Eanp.getDataWs(this.NaglowekDokumentu.IDADD);
                 switch (fType) {
                     case PelnyTypDokumentu.NiePal_Iden_Lokal:
                         if (editData.Material.CzyWymaganaKontrolaIdentyfikatora) {
-                            ksumilsum = wydanieProdPozDostawy.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
+                            ksumilsum = pozycjeDokumentu.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
                                 .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                             if (ksumilsum.Any()) {
                                 if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
@@ -429,8 +429,8 @@ namespace EvviRio.AppCode.Common {
                                 return result;
                             }
                         } else {
-                            ilosc = wydanieProdPozDostawy.Where(x => x.IDMAT == editData.KodK.IDMAT).Any();
-                            if (ilosc) {
+                            czyMaterialNaPozycjach = pozycjeDokumentu.Where(x => x.IDMAT == editData.KodK.IDMAT).Any();
+                            if (czyMaterialNaPozycjach) {
                                 result.Ok = true;
                                 result.Message = "Inny indentyfikator ale towar jest zgodny.";
                                 return result;
@@ -456,7 +456,7 @@ namespace EvviRio.AppCode.Common {
                         // returned when the quantity fits.
                         break;
                     case PelnyTypDokumentu.NiePal_BezIden_BezLokal:
-                        ksumilsum = wydanieProdPozDostawy.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
+                        ksumilsum = pozycjeDokumentu.Where(x => x.T == editData.Material.KTM).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
                             if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
@@ -476,7 +476,7 @@ namespace EvviRio.AppCode.Common {
                             return result;
                         }
                     case PelnyTypDokumentu.NiePal_Iden_BezLokal:
-                        ksumilsum = wydanieProdPozDostawy.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
+                        ksumilsum = pozycjeDokumentu.Where(x => x.SCEAN == editData.KodK.EAN).GroupBy(p => p.SCEAN)
                             .Select(g => new SumaIlosci(g.Sum(d => d.IL), g.Sum(d => d.ILS)));
                         if (ksumilsum.Any()) {
                             if (ksumilsum.First().SumIl < ksumilsum.First().SumIls - editData.Ilosc_przed_edycja + editData.Ilosc_biez.ToDecimal() * editData.Ilosc_paczka.ToDecimal()) {
@@ -767,10 +767,10 @@ namespace EvviRio.AppCode.Common {
                         
                     } else { eanp = poz.Where(d => d.IDMAT == edt.Material.IDADD && edt.Lokalizacja.IDADD == edt.Lokalizacja.IDADD).ToList(); }
                     if (eanp.Any()) {
-                        decimal iff, i;
-                        iff = eanp.Sum(d => d.ILS);
-                        i = eanp.Sum(d => d.IL);
-                        result = string.Format("Na pozycjach: {0}/{1}[{2}]", i, iff, edt.Material.JM);
+                        decimal sumIls, sumIl;
+                        sumIls = eanp.Sum(d => d.ILS);
+                        sumIl = eanp.Sum(d => d.IL);
+                        result = string.Format("Na pozycjach: {0}/{1}[{2}]", sumIl, sumIls, edt.Material.JM);
                     }
                 }
                 return result;
@@ -786,10 +786,10 @@ namespace EvviRio.AppCode.Common {
             /// lines of one item show the same state.
             /// </summary>
             internal override void SetShow(List<Eanp> d, bool showCompleted) {
-                var fillARR = MainForm.myConfig.MySession.MyMeritDeviceConfig.ShowUtfArrow() ? "✔" : "ok";
+                var utfOk = MainForm.myConfig.MySession.MyMeritDeviceConfig.ShowUtfArrow() ? "✔" : "ok";
                 // The key is IDMAT and SCEAN joined as text, and the loop builds the same string
                 // to look a line up.
-                var andSave = d.GroupBy(x => new {
+                var sumyGrup = d.GroupBy(x => new {
                     x.IDMAT,
                     x.SCEAN
                 }).Select(y => new {
@@ -797,20 +797,20 @@ namespace EvviRio.AppCode.Common {
                     IL = y.Sum(x => x.IL),
                     ILS = y.Sum(x => x.ILS)
                 }).ToList();
-                var anySave = false;
+                var anyOpen = false;
                 var anyStarted = false;
                 foreach (var p in d) {
                     anyStarted = false;
                     // A group is open while its IL exceeds ILS; over-picked groups count as done.
-                    anySave = andSave.Any(dx => dx.ID == (p.IDMAT + "" + p.SCEAN) && dx.IL > dx.ILS);
-                    if (anySave) anyStarted = andSave.Any(dx => dx.ID == (p.IDMAT + "" + p.SCEAN) && dx.ILS > 0M);
+                    anyOpen = sumyGrup.Any(dx => dx.ID == (p.IDMAT + "" + p.SCEAN) && dx.IL > dx.ILS);
+                    if (anyOpen) anyStarted = sumyGrup.Any(dx => dx.ID == (p.IDMAT + "" + p.SCEAN) && dx.ILS > 0M);
                     // Open lines are always shown; done lines are shown only when showCompleted is
                     // false.
-                    p.SHOW = anySave || !showCompleted;
+                    p.SHOW = anyOpen || !showCompleted;
                     // "-" marks an open line with nothing picked and "*" an open line with
                     // something picked. A done line gets a check mark, or "ok" when ShowUtfArrow()
                     // is false. For example, IL 10 with ILS 0, 4 and 10 gives "-", "*" and done.
-                    p.ARR = anySave ? anyStarted ? "*" : "-" : fillARR;
+                    p.ARR = anyOpen ? anyStarted ? "*" : "-" : utfOk;
                 }
             }
         }

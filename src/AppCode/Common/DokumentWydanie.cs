@@ -31,7 +31,7 @@ namespace EvviRio.AppCode.Common
             DisplayDocName = "Wydania";
             ZmieniajStylGridDokumentNaWewnetrzny = false;
             // Maps the text of the header's paletowe flag to Tak/Nie for display.
-            var podpowiadanieTranslate = new Dictionary<string, string> {{"True", "Tak"}, {"False", "Nie"}};
+            var translator = new Dictionary<string, string> {{"True", "Tak"}, {"False", "Nie"}};
 
             // Both location-hint settings are copied from the device configuration once, when the
             // document object is built.
@@ -53,7 +53,7 @@ namespace EvviRio.AppCode.Common
                     new FieldDetail { ColName = "KH", Label = "Klient: " },
                     new FieldDetail { ColName = "SYMZAM", Label = "Zam.: " , DisplayEmpty = false},
                     new FieldDetail { ColName = "SYMZL", Label = "Zlec.: " , DisplayEmpty = false},
-                    new FieldDetail { ColName = "paletowe", Label = "Palety: ", Translator = podpowiadanieTranslate }
+                    new FieldDetail { ColName = "paletowe", Label = "Palety: ", Translator = translator }
                 }
             };
 

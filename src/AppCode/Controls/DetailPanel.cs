@@ -16,7 +16,7 @@ namespace EvviRio.AppCode.Controls
     {
         private Controls.Code.FieldDef _def = null;
         private object _obj = null;
-        private string _T = null;
+        private string _typeName = null;
         private System.ComponentModel.IContainer components = null;
         public DetailPanel()
         {
@@ -27,7 +27,7 @@ namespace EvviRio.AppCode.Controls
         {
             // SetValue resolves this name with Type.GetType, so T must be a top-level type in this
             // assembly.
-            _T = typeof(T).Namespace + "." + typeof(T).Name;
+            _typeName = typeof(T).Namespace + "." + typeof(T).Name;
             _def = def; _obj = obj;
             if (_obj != null)
             {
@@ -169,7 +169,7 @@ namespace EvviRio.AppCode.Controls
         {
             if (obj != null)
             {
-                Type t = Type.GetType(_T);
+                Type t = Type.GetType(_typeName);
                 PropertyInfo[] propInfoArr = t.GetProperties();
                 IEnumerable<PropertyInfo> query;
                 foreach (EvviRio.AppCode.Controls.Code.FieldDetail item in def.fields)

@@ -67,7 +67,7 @@ namespace Magazyn.AppCode
 
             int LengthOfAi_;
 
-            public int loAI
+            public int LengthOfAI
             {
                 get { return LengthOfAi_; }
                 set { LengthOfAi_ = value; }
@@ -123,7 +123,7 @@ namespace Magazyn.AppCode
                 this.AI = AI;
                 this.Description = Description;
                 this.DescriptionPL = DescriptionPL;
-                this.loAI = LengthOfAI;
+                this.LengthOfAI = LengthOfAI;
                 this.DataDescription = DataDescription;
                 this.LengthOfData = LengthOfData;
                 this.FNC1 = FNC1;
@@ -194,11 +194,11 @@ namespace Magazyn.AppCode
             fake_separator = "^";
 
 
-            var List0 = EvviRio.MainForm.myConfig.MySession.MyMeritDeviceConfig.GS1Par;
+            var gs1Par = EvviRio.MainForm.myConfig.MySession.MyMeritDeviceConfig.GS1Par;
             // With no configured entries the dictionary stays empty and the 1-4 defaults remain.
             // Returning here also avoids Min and Max on an empty sequence, which would throw.
-            if (!List0.Any()) return; 
-            foreach (var i in List0)
+            if (!gs1Par.Any()) return; 
+            foreach (var i in gs1Par)
             {
                 DecodeGS1 decodeLngt = DecodeLngt(i);
 
@@ -215,8 +215,8 @@ namespace Magazyn.AppCode
             aiis = aiiDict.Keys.ToArray();
             // This is computed after all Adds. GetApplicationI only tries key lengths within this
             // range.
-            minLengthOfAI = aiiDict.Values.Min(el => el.loAI);
-            maxLengthOfAI = aiiDict.Values.Max(el => el.loAI);
+            minLengthOfAI = aiiDict.Values.Min(el => el.LengthOfAI);
+            maxLengthOfAI = aiiDict.Values.Max(el => el.LengthOfAI);
             SetEnable();
 
         }
@@ -226,38 +226,38 @@ namespace Magazyn.AppCode
             DecodeGS1 ret = new DecodeGS1();
             // FORMAT is an AI part followed by data parts joined with '+'. "N4+N6" gives AI length
             // 4, data 6, Numeric. "N2+X..20" gives 2 and 20, Alphanumeric. Data parts are summed.
-            var _1 = i.FORMAT.Split('+');
-            ret.LengthOfAi =  Int32.Parse(_1[0].Replace("N", ""));
+            var parts = i.FORMAT.Split('+');
+            ret.LengthOfAi =  Int32.Parse(parts[0].Replace("N", ""));
             ret.LengthOfData = 0;
             // An "X" anywhere in FORMAT makes the whole identifier Alphanumeric.
             ret.DataType = i.FORMAT.Contains("X") ? GS1Scanner.DataType.Alphanumeric : GS1Scanner.DataType.Numeric;
-            for (int ind = 1; ind < _1.Length; ind++)
+            for (int ind = 1; ind < parts.Length; ind++)
             {
                 // A part that still holds anything but digits after N, X and dots are removed
                 // throws FormatException. That exception escapes the static constructor.
-                ret.LengthOfData += Int32.Parse(_1[ind].Replace("N", "").Replace("X", "").Replace(".", ""));
+                ret.LengthOfData += Int32.Parse(parts[ind].Replace("N", "").Replace("X", "").Replace(".", ""));
             }
             return ret;
         }
 
         private static void SetEnable()
         {
-            var List0 = EvviRio.MainForm.myConfig.MySession.MyMeritDeviceConfig.GS1Par;
-            List<String> __rem = new List<string>();
+            var gs1Par = EvviRio.MainForm.myConfig.MySession.MyMeritDeviceConfig.GS1Par;
+            List<String> toRemove = new List<string>();
             foreach (var _item in aiiDict.Keys)
             {
-                if (List0.Where(x => x.KOD == _item).Any ())
+                if (gs1Par.Where(x => x.KOD == _item).Any ())
                 {
                     aiiDict[_item].Enabled = true;
                 }
                 else
                 {
-                    __rem.Add(_item);
+                    toRemove.Add(_item);
                 }
             }
             // Removal is deferred because a Dictionary cannot be changed while its keys are being
             // enumerated.
-            foreach (var item in __rem)
+            foreach (var item in toRemove)
             {
                 aiiDict.Remove(item);
             }
@@ -293,7 +293,7 @@ namespace Magazyn.AppCode
             {
 
                 // Each match advances index by the key length, so the loop ends as long as every
-                // loAI is at least 1.
+                // LengthOfAI is at least 1.
                 ApplicationIdentifier ai = GetApplicationI(data, ref index, false);
                 if (ai == null)
                 {
@@ -376,10 +376,10 @@ namespace Magazyn.AppCode
             // that value then comes back truncated.
             int lengthOfCode = Math.Min(ai.LengthOfData, dataEANCode.Length - index);
             String ret = dataEANCode.Substring(index, lengthOfCode);
-            // aiKod is the loAI characters just before index, which GetApplicationI has already
-            // moved past the identifier. This holds only while the matched key is exactly loAI
-            // long. For a "310n" entry and scanned "3103", aiKod is "3103".
-            aiKod = dataEANCode.Substring(index-ai.loAI , ai.loAI );
+            // aiKod is the LengthOfAI characters just before index, which GetApplicationI has
+            // already moved past the identifier. This holds only while the matched key is exactly
+            // LengthOfAI long. For a "310n" entry and scanned "3103", aiKod is "3103".
+            aiKod = dataEANCode.Substring(index-ai.LengthOfAI , ai.LengthOfAI );
             
             // Variable-length fields end at the group separator or at the end of the code, and
             // hold at most LengthOfData characters. The separator is not part of the value, but

@@ -42,10 +42,10 @@ namespace EvviRio.AppCode.Controls.Code
                     var v = pp.First().GetValue(source.List[rowNum], null).ToString();
                     // Values are compared as strings, so colour entries must use the property's
                     // ToString form.
-                    var Color = colorColumn.Value.Where(d => d.Value == v);
-                    if (Color.Any())
+                    var colors = colorColumn.Value.Where(d => d.Value == v);
+                    if (colors.Any())
                     {
-                        backBrush = cellBrush = new SolidBrush(Color.First().Color);
+                        backBrush = cellBrush = new SolidBrush(colors.First().Color);
                     }
                     else
                     {
