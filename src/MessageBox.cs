@@ -52,12 +52,12 @@ namespace EvviRio
 
             // Line count is ceil(text width / label width), and each line takes text height + 2
             // px. For example, 700 px of text in a 335 px label gives 3 lines.
-            double height = System.Math.Ceiling((double)(size.Width / this.label1.Width)) * (size.Height + 2);
-            this.label1.Height = (int)System.Convert.ToInt16(height + 10);
+            double height = System.Math.Ceiling(size.Width / this.label1.Width) * (size.Height + 2);
+            this.label1.Height = System.Convert.ToInt16(height + 10);
             // The extra 100 px leaves room for the button row under the label. The label is
             // anchored to the bottom, so its height is set again after the form's.
             this.Height = this.label1.Height + 100;
-            this.label1.Height = (int)System.Convert.ToInt16(height + 10);
+            this.label1.Height = System.Convert.ToInt16(height + 10);
         }
 
         /// <summary>

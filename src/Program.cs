@@ -28,7 +28,7 @@ namespace EvviRio
                 System.Windows.Forms.Application.Run(new MainForm());
 
                 FullScreenEngine f = new FullScreenEngine();
-                Logger.Log(TypLog.LogOut, string.Format("Wylogowano"));
+                Logger.Log(TypLog.LogOut, "Wylogowano");
                 f.SetFullScreen(false);
                 Tools.Close();
             }

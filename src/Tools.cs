@@ -344,8 +344,6 @@ namespace EvviRio
             {
                 if (dg.TableStyles.Count > 0)
                 {
-                    int i = 0;
-
                     foreach (DataGridColumnStyle ds in dg.TableStyles[0].GridColumnStyles)
                     {
                         if(ds.MappingName == mappingName)
@@ -397,9 +395,9 @@ namespace EvviRio
                 Directory.CreateDirectory(path);
 
             XmlSerializer serial = new XmlSerializer(typeof(List<GridConfig>));
-            TextWriter Filestream = new StreamWriter(path + name.ToLower() + "_" + typ.ToLower() + ".xml");
-            serial.Serialize(Filestream, cfg);
-            Filestream.Close();
+            TextWriter writer = new StreamWriter(path + name.ToLower() + "_" + typ.ToLower() + ".xml");
+            serial.Serialize(writer, cfg);
+            writer.Close();
         }
 
         private static string getCurrentDirectory()
@@ -445,10 +443,8 @@ namespace EvviRio
 
         public static Color getColor(string htmlColor)
         {
-            string s = htmlColor;
-            int c = int.Parse(s.Replace("#", ""), System.Globalization.NumberStyles.HexNumber);
-            Color k = Color.FromArgb(255, Color.FromArgb(c));
-            return k;
+            int c = int.Parse(htmlColor.Replace("#", ""), System.Globalization.NumberStyles.HexNumber);
+            return Color.FromArgb(255, Color.FromArgb(c));
         }
 
         private static List<GridConfig> getConfig(string name,string typ)
@@ -460,8 +456,8 @@ namespace EvviRio
 
                 XmlSerializer deserial = new XmlSerializer(typeof(List<GridConfig>));
                 FileStream fileStream = new FileStream(path + name + "_" + typ + ".xml", FileMode.Open);
-                using (TextReader Filestream = new StreamReader(fileStream))
-                    cfg = (List<GridConfig>)deserial.Deserialize(Filestream);
+                using (TextReader reader = new StreamReader(fileStream))
+                    cfg = (List<GridConfig>)deserial.Deserialize(reader);
             }
             catch
             {
@@ -473,7 +469,7 @@ namespace EvviRio
 
         internal static void getWidth(Control b, int Buttons, int offset,ButtonOffset o)
         {
-            Control parrent = b.Parent as Control;
+            Control parrent = b.Parent;
 
             b.Width = parrent.Width / Buttons - offset;
 
@@ -581,9 +577,7 @@ namespace EvviRio
 
                 if(MainForm.myConfig.MyDevice.HttpUser!=string.Empty)
                 {
-                    System.Net.ICredentials credential = new NetworkCredential(MainForm.myConfig.MyDevice.HttpUser, MainForm.myConfig.MyDevice.HttpPass);
-
-                    http.Credentials = credential;
+                    http.Credentials = new NetworkCredential(MainForm.myConfig.MyDevice.HttpUser, MainForm.myConfig.MyDevice.HttpPass);
                 }
                 else
                 {
@@ -622,9 +616,7 @@ namespace EvviRio
 
                 HttpWebRequest http = (HttpWebRequest)WebRequest.Create(purl);
 
-                System.Net.ICredentials cred = new NetworkCredential(MainForm.myConfig.MyDevice.HttpUser, MainForm.myConfig.MyDevice.HttpPass);
-
-                http.Credentials = cred;
+                http.Credentials = new NetworkCredential(MainForm.myConfig.MyDevice.HttpUser, MainForm.myConfig.MyDevice.HttpPass);
 
                 HttpWebResponse response = (HttpWebResponse)http.GetResponse();
 
@@ -632,7 +624,7 @@ namespace EvviRio
 
                 byte[] bytes = new byte[response.ContentLength];
 
-                int remainbytes = Convert.ToInt32(bytes.Length);
+                int remainbytes = bytes.Length;
                 int offset = 0;
 
                 while (remainbytes > 0)
@@ -652,7 +644,7 @@ namespace EvviRio
 
                 stream.Close();
 
-                Process p = Process.Start(new ProcessStartInfo()
+                Process.Start(new ProcessStartInfo()
                 {
                     FileName = path,
                     UseShellExecute = true,
@@ -703,7 +695,7 @@ namespace EvviRio
                 {
                     try
                     {
-                        ds.Width = (int)Math.Floor(((double)ver) * ((double)colPC[i]) / 100);
+                        ds.Width = (int)Math.Floor(((double)ver) * colPC[i] / 100);
                     }
                     catch
                     {
@@ -859,8 +851,7 @@ namespace EvviRio
 
         internal static void Close()
         {
-            Process p = Process.GetCurrentProcess();
-            p.Kill();
+            Process.GetCurrentProcess().Kill();
         }
 
 

@@ -437,8 +437,6 @@ namespace EvviRio.AppCode
 
         internal virtual Ret AddEanp(EditData editData)
         {
-            Ret ret = null;
-
             var r = new Eanp();
 
             // The fields below are assigned after Init, so they override anything Init sets for
@@ -463,15 +461,12 @@ namespace EvviRio.AppCode
             r.ILS2 = decimal.Parse(editData.Ilosc_biez2) * decimal.Parse(editData.Ilosc_paczka);
             r.WS2 = editData.przelicznik;
 
-            ret = r.Save();
-
-            return ret;
+            return r.Save();
         }
 
         internal virtual string SetPozLabelInfo(List<Eanp> poz, EditData edt)
         {
-            var info = string.Empty;
-            return info;
+            return string.Empty;
         }
 
         internal virtual void SetPozHelper(Eanp r)
@@ -492,7 +487,6 @@ namespace EvviRio.AppCode
 
         internal virtual Ret GS1Save(EditData editData, Weryfikacja w)
         {
-            Ret ret = null;
             if (w.Ok && editData.GS1List != null)
             {
                 // Every stored GS1 entry for this UNIK is removed before the list is saved again,
@@ -506,7 +500,7 @@ namespace EvviRio.AppCode
                 }
             }
 
-            return ret;
+            return null;
         }
     }
 }

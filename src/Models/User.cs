@@ -35,8 +35,7 @@ namespace EvviRio.Models
       if (rqUsers.q1.satus == 1)
         Logger.Log(rqUsers.q1.message);
       // A status of 1 means failure. The message is logged and null is returned instead of a list.
-      List<User> lsDropMeritSimple = rqUsers.q1.satus != 1 ? RestQuery.DesToListUser(rqUsers.q1.data.ToString()) : null;
-      return lsDropMeritSimple;
+      return rqUsers.q1.satus != 1 ? RestQuery.DesToListUser(rqUsers.q1.data.ToString()) : null;
     }
 
     internal void getPrivilages()

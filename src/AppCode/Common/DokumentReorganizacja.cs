@@ -637,8 +637,6 @@ namespace EvviRio.AppCode.Common
         override
         internal Ret AddEanp(EditData editData)
         {                        
-            Ret ret = null;
-
             Eanp eanp = new Eanp();
 
             eanp.Init(NaglowekDokumentu);
@@ -669,9 +667,7 @@ namespace EvviRio.AppCode.Common
                 eanp.IL = eanp.ILP;
             }
 
-            ret = eanp.Save();
-
-            return ret;
+            return eanp.Save();
         }
 
         override

@@ -16,7 +16,7 @@ namespace EvviRio.AppCode.Common
         internal static void Log(TypLog typLog, string comment)
         {
             WebRest webRest = new WebRest();
-            var responseRq = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.GetLog(typLog, comment)));                                              
+            webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.GetLog(typLog, comment)));                                              
         }
 
         internal static void Log(string comment)
@@ -26,7 +26,7 @@ namespace EvviRio.AppCode.Common
             if (!comment.ToUpper().Contains("DEF_INFO@"))
             {
                 WebRest webRest = new WebRest();
-                var responseRq = webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.GetLog(TypLog.Error , comment)));
+                webRest.GetResponseRq(webRest.CallPrcQuery(Procedure.GetLog(TypLog.Error , comment)));
             }
         }
     }
